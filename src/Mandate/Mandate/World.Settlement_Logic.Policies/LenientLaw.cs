@@ -1,0 +1,27 @@
+using Mandate.World.Value_Logic;
+using Mandate.Map_Creation;
+
+namespace Mandate.World.Settlement_Logic.Policies
+{
+    class LenientLaw : Law
+    {
+        public LenientLaw() : base()
+        {
+            policyBeliefs = new IdeologyValue(null);
+
+            type = "law";
+
+            name = "Lenient Law";
+
+            interval = "month";
+
+            rootPolicy = true;
+        }
+
+        //the lenient law recalculates the settlement's base order
+        public override void updateSettlement(Settlement home, SettlementUpdater updater, TileMap tileMap, TimeUnit timeDifference)
+        {
+            calculateBaseOrder(home, tileMap, timeDifference);
+        }
+    }
+}

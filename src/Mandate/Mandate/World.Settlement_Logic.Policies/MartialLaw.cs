@@ -1,0 +1,27 @@
+using Mandate.World.Value_Logic;
+using Mandate.Map_Creation;
+
+namespace Mandate.World.Settlement_Logic.Policies
+{
+    class MartialLaw : Law
+    {
+        public MartialLaw() : base()
+        {
+            policyBeliefs = new IdeologyValue(null);
+
+            type = "law";
+
+            name = "Martial Law";
+
+            interval = "month";
+
+            rootPolicy = true;
+        }
+
+        //the martial law recalculates the settlement's base order
+        public override void updateSettlement(Settlement home, SettlementUpdater updater, TileMap tileMap, TimeUnit timeDifference)
+        {
+            calculateBaseOrder(home, tileMap, timeDifference);
+        }
+    }
+}

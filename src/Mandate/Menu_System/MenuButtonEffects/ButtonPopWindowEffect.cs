@@ -1,0 +1,21 @@
+using Mandate.Window_System;
+using Mandate.State_Engine;
+using Mandate.State_Engine.States;
+
+namespace Mandate.Menu_System
+{
+    class ButtonPopWindowEffect : ButtonEffect
+    {
+
+        private WindowStack windowStack;
+        public ButtonPopWindowEffect(WindowStack w)
+        {
+            windowStack = w;
+        }
+
+        public override void click()
+        {
+            windowStack.pop();
+        }
+    }
+}
