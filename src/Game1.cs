@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -62,13 +61,13 @@ namespace Mandate
             base.LoadContent();
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            string contentPath = "Content\\";
+            string contentPath = "Content/";
             string[] index = Directory.GetFiles(contentPath);
 
             //load images on main folder
             for (int i = 0; i < index.Count(); i++)
             {
-                String[] path = index[i].Split('\\');
+                String[] path = index[i].Split('/');
                 String[] fileType = path[1].Split('.');
 
                 if (fileType[1] != "png")
@@ -82,15 +81,15 @@ namespace Mandate
             }
 
             //load images on tile resource folders and subfolders
-            contentPath += "Tile Resources\\";
-            string[] tilePath = {"Desert\\", "Forest\\", "Grassland\\", "Hills\\", "Jungle\\", "Marsh\\", "Mountains\\", "Ocean\\", "Plains\\"};
+            contentPath += "Tile Resources/";
+            string[] tilePath = {"Desert/", "Forest/", "Grassland/", "Hills/", "Jungle/", "Marsh/", "Mountains/", "Ocean/", "Plains/"};
             for (int k = 0; k < tilePath.Count(); k++)
             {
                 String temp = contentPath + tilePath[k];
                 index = Directory.GetFiles(temp);
                 for (int i = 0; i < index.Count(); i++)
                 {
-                    String[] path = index[i].Split('\\');
+                    String[] path = index[i].Split('/');
                     String[] fileType = path[3].Split('.');
 
                     if (fileType[1] != "png") //fileType[1] doesn't contain period

@@ -32,7 +32,7 @@ namespace Mandate.Save_System
             {
                 if (fileArray[i].Contains(".msf"))
                 {
-                    string[] fileNameArray = fileArray[i].Split('_','.','\\');
+                    string[] fileNameArray = fileArray[i].Split('_','.','\\','/');
 
                     if (!saveFiles.ContainsKey(fileNameArray[2]))
                         saveFiles.Add(fileNameArray[2], new List<string>());

@@ -2,7 +2,6 @@ using System.Linq;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Mandate.Window_System;
-using Mandate.Windows;
 using Mandate.World;
 
 namespace Mandate.Display_System {

@@ -74,7 +74,7 @@ namespace Mandate.Map_Creation
             }
 
             bool parse = false;
-            string[] tileTypes = File.ReadAllLines("Content\\Init Files\\TileTerrain.txt");
+            string[] tileTypes = File.ReadAllLines("Content/Init Files/TileTerrain.txt");
 
             for (int i = 0; i < tileTypes.Count(); i++)
             { 
@@ -411,7 +411,7 @@ namespace Mandate.Map_Creation
         protected void addTerrainResources(Tile tile)
         {
             bool parse = false;
-            string[] linesInFile = File.ReadAllLines("Content\\Init Files\\TileResources.txt");
+            string[] linesInFile = File.ReadAllLines("Content/Init Files/TileResources.txt");
 
             string name = "";
             bool tradable = false;

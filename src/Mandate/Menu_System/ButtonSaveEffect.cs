@@ -1,4 +1,3 @@
-using Mandate.Windows;
 using Microsoft.Xna.Framework;
 using Mandate.Window_System;
 using Mandate.Save_System;

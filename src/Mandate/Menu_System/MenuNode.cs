@@ -22,7 +22,7 @@ namespace Mandate.Menu_System
         /// <summary>
         /// The nodeTree this entire thing abides by, used for drawing and updating
         /// </summary>
-        protected MenuNodeTree nodeTree;
+        public MenuNodeTree homeTree;
 
         /// <summary>
         /// A group of WindowItems managed by the node, for drawing and updating
@@ -39,11 +39,26 @@ namespace Mandate.Menu_System
         /// <param name="tree"></param>
         public MenuNode(MenuNodeTree tree)
         {
-            nodeTree = tree;
+            homeTree = tree;
 
             window_Items = new List<WindowItem>();
 
             childNodes = new Dictionary<String, MenuNode>();
+        }
+
+        public MenuNode(List<WindowItem> links, MenuNodeTree t) : this(t)
+        {
+            window_Items = links;
+        }
+
+        public MenuNode(MenuNode parent, MenuNodeTree t) : this(t)
+        {
+            parentNode = parent;
+        }
+
+        public MenuNode(MenuNode parent, List<WindowItem> links, MenuNodeTree t) : this(links, t)
+        {
+            parentNode = parent;
         }
 
         #endregion
@@ -57,7 +72,7 @@ namespace Mandate.Menu_System
         /// </summary>
         public void goToParent()
         {
-            nodeTree.changeCurrentNode(parentNode);
+            homeTree.changeCurrentNode(parentNode);
         }
 
         /// <summary>
@@ -66,7 +81,17 @@ namespace Mandate.Menu_System
         /// <param name="key"></param>
         public void goToChild(String key)
         {
-            nodeTree.changeCurrentNode(childNodes[key]);
+            homeTree.changeCurrentNode(childNodes[key]);
+        }
+
+        public MenuNode getParentNode()
+        {
+            return parentNode;
+        }
+
+        public void setParentNode(MenuNode parent)
+        {
+            parentNode = parent;
         }
 
         #endregion
@@ -106,6 +131,12 @@ namespace Mandate.Menu_System
         {
             if( window_Items.Contains(button) )
                 window_Items.Remove(button);
+        }
+
+        public void removeItem(WindowItem target)
+        {
+            if (window_Items.Contains(target))
+                window_Items.Remove(target);
         }
 
         #endregion

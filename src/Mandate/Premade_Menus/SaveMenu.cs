@@ -192,7 +192,8 @@ namespace Mandate.Premade_Menus
                 newSavePressed = true;
             }
             base.updateMenu();
-            if ((newSavePressed || saveGamePressed) && newSaveButton.getMenuButtonState() is NormalButtonState)
+            if ((newSavePressed && newSaveButton.getMenuButtonState() is NormalButtonState)
+                || (saveGamePressed && saveButton.getMenuButtonState() is NormalButtonState))
             {
                 menuTree.Clear();
                 createMenu();

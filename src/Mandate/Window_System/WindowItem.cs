@@ -108,6 +108,11 @@ namespace Mandate.Window_System
             spriteBatch = sb;
         }
 
+        public SpriteBatch getSpriteBatch()
+        {
+            return spriteBatch;
+        }
+
         /// <summary>
         /// Draws a texture onto the item with the schemata given by the arguments. (Note: all variables will NOT be received as references.)
         /// </summary>

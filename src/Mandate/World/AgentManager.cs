@@ -4,6 +4,7 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Mandate.Window_System;
 using Mandate.World.Agent_Logic;
+using Mandate.World.Value_Logic;
 using Mandate.Save_System;
 using Mandate.Single_Player;
 

@@ -26,7 +26,7 @@ namespace Mandate.World
         public SettlementManager(TileMap worldMap, FactionManager factionManager)
         {
             settlementList = new List<Settlement>();
-            string[] inputLines = File.ReadAllLines("Content\\Init Files\\Alpha Map.tmx");
+            string[] inputLines = File.ReadAllLines("Content/Init Files/Alpha Map.tmx");
 
             Vector2 settlementcoord = new Vector2(0.0f, 0.0f);
             World.Faction settlementFaction = null;

@@ -7,7 +7,6 @@ using Mandate.World;
 using Mandate.World.Settlement_Logic;
 using Mandate.World.Faction_Logic;
 using Mandate.World.Agent_Logic;
-using Mandate.World.Trade_Logic;
 
 namespace Mandate.World
 {

@@ -217,8 +217,8 @@ namespace Mandate.Save_System
                 //Pathfinding coords
                 if (tempAgent.getDestination() != null)
                 {//For other agents and settlements
-                    saveFile.Add(tempAgent.getDestination().getOrigin().X + "," +
-                        tempAgent.getDestination().getOrigin().Y);
+                    saveFile.Add(tempAgent.getDestination().getOrigin().X / TileMap.getTileSize() + "," +
+                        tempAgent.getDestination().getOrigin().Y / TileMap.getTileSize());
                 }
                 else
                 {//For blank maps

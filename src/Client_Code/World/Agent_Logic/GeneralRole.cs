@@ -51,6 +51,11 @@ namespace Mandate.World.Agent_Logic
             ledArmy = a;
         }
 
+        public void loadArmyTarget(SaveLoader saveLoader, Settlement s)
+        {
+            target = s;
+        }
+
         /**
          * Updates the general's specific needs
          */

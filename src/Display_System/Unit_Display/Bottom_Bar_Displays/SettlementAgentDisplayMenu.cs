@@ -1,11 +1,9 @@
 using System.Linq;
 using Mandate.World;
-using Mandate.World_Objects;
 using Mandate.Window_System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics; 
 using Mandate.World.Agent_Logic;
-using Mandate.World.Agent_Logic.Agent_Goals;
 
 
 namespace Mandate.Display_System

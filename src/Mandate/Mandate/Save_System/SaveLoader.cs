@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Mandate.Single_Player;
-using Mandate.Unit_Control;
 using Mandate.World;
 using Mandate.World.Agent_Logic;
 using Mandate.World.Faction_Logic;
@@ -70,7 +69,7 @@ namespace Mandate.Save_System
             //create faction out of existing faction names (colors will be modified in next loop section)
             String fifthLine = saveFile.ElementAt(6);
 
-            String[] factionNames = fifthLine.Split(new char[] { ',' });
+            String[] factionNames = fifthLine.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             Random colorMachine = new Random();
 
@@ -93,10 +92,6 @@ namespace Mandate.Save_System
 
             //setup new army manager
             ArmyManager newArmyManager = new ArmyManager(newPartitionManager);
-
-            //setup a new player agent
-            Settlement playerSettlement = newSettlementManager.findSettlement(playerAgentOrigin);
-            PlayerAgent newPlayerAgent = new PlayerAgent(parts[0], parts[1], mapDimensions, playerSettlement);
 
             //load new world clock
             Clock worldClock = new Clock(Int32.Parse(saveFile.ElementAt(4)));
@@ -155,6 +150,10 @@ namespace Mandate.Save_System
 
                 saveFile = skipArrayElements(saveFile, i + 1);
             }
+
+            //setup a new player agent, now that its settlement is loaded
+            Settlement playerSettlement = newSettlementManager.findSettlement(playerAgentOrigin);
+            PlayerAgent newPlayerAgent = new PlayerAgent(parts[0], parts[1], mapDimensions, playerSettlement);
 
             //partition the map and settlements
             newPartitionManager.setPartitions(newMap.partitionTiles(newPartitionManager));
@@ -403,16 +402,18 @@ namespace Mandate.Save_System
                 //load agent mission
                 Mission agentMission = new Mission();
 
-                if (saveFile.ElementAt(i) == "Building Mission")
+                //the mission's marker is on the line after the role
+                if (saveFile.ElementAtOrDefault(i + 1) == "Building Mission")
                 {
-                    agentMission.addBuildingObjective(BuildingTree.getSingleton().getBuilding(saveFile.ElementAt(i = i + 2)), newAgent.getSettlement());
+                    agentMission.addBuildingObjective(BuildingTree.getSingleton().getBuilding(saveFile.ElementAt(i = i + 2)).createClone(), newAgent.getSettlement());
+                }
+                else if (saveFile.ElementAtOrDefault(i + 1) == "Troop Mission")
+                {
+                    agentMission.addTroopObjective(composeTroop(skipArrayElements(saveFile, i + 3)), newAgent.getSettlement());
+                    agentMission.loadCurrentTroop(this, composeTroop(skipArrayElements(saveFile, i = i + 2)));
                 }
 
-                if (saveFile.ElementAt(i) == "Troop Mission")
-                {
-                    agentMission.loadCurrentTroop(this, composeTroop(skipArrayElements(saveFile, i = i + 1)));
-                    agentMission.addTroopObjective(composeTroop(skipArrayElements(saveFile, i = i + 1)), newAgent.getSettlement());
-                }
+                newAgent.loadMission(this, agentMission);
             }
             else if (saveFile.ElementAt(i) == "Prefect Role")
             {
@@ -440,6 +441,7 @@ namespace Mandate.Save_System
                     //build the army
                     Army createdArmy = new Army(armyTroops, newAgent, newAgent.getOrigin());
                     newGeneralRole.loadLedArmy(this, createdArmy);
+                    newGeneralRole.loadArmyTarget(this, newSettlementManager.findSettlement(dest));
                     createdArmy.setDestination(dest);
                     createdArmy.setHomeFaction(newAgent.getFaction());
                     ArmyManager.addArmy(createdArmy);

@@ -1,5 +1,4 @@
 using Mandate.State_Engine;
-using Mandate.State_Engine.States;
 
 namespace Mandate.Menu_System
 {

@@ -1,6 +1,5 @@
 using Mandate.Window_System;
 using Mandate.State_Engine;
-using Mandate.State_Engine.States;
 
 namespace Mandate.Menu_System
 {

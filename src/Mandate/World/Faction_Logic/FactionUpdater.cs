@@ -56,21 +56,21 @@ namespace Mandate.World.Faction_Logic
 
             dictatorAI.addRule(fuzzyReader.getFuzzyRule("Sov Low Material Power"));
             dictatorAI.addRule(fuzzyReader.getFuzzyRule("Sov Medium Material Power"));
-            dictatorAI.addRule(fuzzyReader.getFuzzyRule("Sov Medium Material Power"));
+            dictatorAI.addRule(fuzzyReader.getFuzzyRule("Sov High Material Power"));
             dictatorAI.addRule(fuzzyReader.getFuzzyRule("Sov Low Political Power"));
             dictatorAI.addRule(fuzzyReader.getFuzzyRule("Sov Medium Political Power"));
             dictatorAI.addRule(fuzzyReader.getFuzzyRule("Sov High Political Power"));
 
             prefectureAI.addRule(fuzzyReader.getFuzzyRule("Pref Low Material Power"));
             prefectureAI.addRule(fuzzyReader.getFuzzyRule("Pref Medium Material Power"));
-            prefectureAI.addRule(fuzzyReader.getFuzzyRule("Pref Medium Material Power"));
+            prefectureAI.addRule(fuzzyReader.getFuzzyRule("Pref High Material Power"));
             prefectureAI.addRule(fuzzyReader.getFuzzyRule("Pref Low Political Power"));
             prefectureAI.addRule(fuzzyReader.getFuzzyRule("Pref Medium Political Power"));
             prefectureAI.addRule(fuzzyReader.getFuzzyRule("Pref High Political Power"));
 
             regionalismAI.addRule(fuzzyReader.getFuzzyRule("Min Low Material Power"));
             regionalismAI.addRule(fuzzyReader.getFuzzyRule("Min Medium Material Power"));
-            regionalismAI.addRule(fuzzyReader.getFuzzyRule("Min Medium Material Power"));
+            regionalismAI.addRule(fuzzyReader.getFuzzyRule("Min High Material Power"));
             regionalismAI.addRule(fuzzyReader.getFuzzyRule("Min Low Political Power"));
             regionalismAI.addRule(fuzzyReader.getFuzzyRule("Min Medium Political Power"));
             regionalismAI.addRule(fuzzyReader.getFuzzyRule("Min High Political Power"));

@@ -43,7 +43,7 @@ namespace Mandate.Map_Creation
             TileMap.tileSize = 32;
             TileMap.cultureThreshold = 2;
 
-            String[] lines = File.ReadAllLines("Content\\Init Files\\Alpha Map.tmx");
+            String[] lines = File.ReadAllLines("Content/Init Files/Alpha Map.tmx");
 
             int row = 10;
 

@@ -8,10 +8,8 @@ using Mandate.Window_System;
 using Mandate.Display_System;
 using Mandate.Map_Creation;
 using Mandate.Single_Player;
-using Mandate.Scenario;
 using Mandate.Save_System;
 using Mandate.World.Settlement_Logic;
-using Mandate.Effects_System;
 
 namespace Mandate.World
 {

@@ -3,6 +3,8 @@ using Mandate.Map_Creation;
 
 namespace Mandate.World.Settlement_Logic.Policies {
     class Recruitment : Policy {
+        public override void updateSettlement(Settlement home, SettlementUpdater updater, TileMap tileMap, TimeUnit timeDifference)
+        {}
     }
 
     class AristocraticElite : Recruitment {

@@ -1,7 +1,6 @@
 using System.Linq;
 using Mandate.World.Value_Logic;
 using Mandate.Map_Creation;
-using Mandate.Important_Functionality;
 
 namespace Mandate.World.Settlement_Logic.Policies
 {
@@ -36,11 +35,12 @@ namespace Mandate.World.Settlement_Logic.Policies
             //  and whatever Ritual is enacted affecting luxury
             float multValue = updater.getTradeMultiplier();
             //allowing luxurious or frugal Rituals to intervene
-            if (updater.getPolicySet().containsPolicy("Imperial Ritual"))
+            string ritualName = updater.getPolicySet().retrievePolicy("ritual").getName();
+            if (ritualName == "Imperial Ritual")
                 multValue += -0.2f;
-            else if(updater.getPolicySet().containsPolicy("Zhou Ritual"))
+            else if(ritualName == "Zhou Ritual")
                 multValue += -0.1f;
-            else if(updater.getPolicySet().containsPolicy("Frugality"))
+            else if(ritualName == "Frugal Ritual")
                 multValue += 0.05f;
 
             //loops through all resources, collects tradeable ones, and accumulates their value

@@ -19,7 +19,7 @@ namespace Mandate.World.Fuzzy_Logic
             this.fuzzyRules = new Dictionary<string, FuzzyRule>();
             this.fuzzyVariables = new Dictionary<string, FuzzyVariable>();
 
-            String[] lines = File.ReadAllLines("Content\\Init Files\\" + fileName + ".txt");
+            String[] lines = File.ReadAllLines("Content/Init Files/" + fileName + ".txt");
 
             bool read = false;
             bool readVar = false;
