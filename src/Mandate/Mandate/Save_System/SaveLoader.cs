@@ -405,7 +405,7 @@ namespace Mandate.Save_System
                 //the mission's marker is on the line after the role
                 if (saveFile.ElementAtOrDefault(i + 1) == "Building Mission")
                 {
-                    agentMission.addBuildingObjective(BuildingTree.getSingleton().getBuilding(saveFile.ElementAt(i = i + 2)).createClone(), newAgent.getSettlement());
+                    agentMission.loadBuildingObjective(this, BuildingTree.getSingleton().getBuilding(saveFile.ElementAt(i = i + 2)).createClone(), newAgent.getSettlement());
                 }
                 else if (saveFile.ElementAtOrDefault(i + 1) == "Troop Mission")
                 {

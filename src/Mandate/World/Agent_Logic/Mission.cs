@@ -192,5 +192,12 @@ namespace Mandate.World.Agent_Logic
             currentTroop = current;
         }
 
+        //a building objective read from a save was paid for when it was begun
+        public void loadBuildingObjective(SaveLoader saveLoader, Building b, Settlement s)
+        {
+            buildingObjective = b;
+            s.addBuildProject(b);
+        }
+
     }//End Mission.cs
 }

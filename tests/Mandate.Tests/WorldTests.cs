@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Xunit;
+using Mandate.Map_Creation;
+using Mandate.Window_System;
+using Mandate.World;
+using Mandate.World.Agent_Logic;
+using Mandate.World.Fuzzy_Logic;
+using Mandate.World.Settlement_Logic;
+using Mandate.World.Settlement_Logic.Policies;
+
+namespace Mandate.Tests
+{
+    public class WorldTests
+    {
+        [Fact]
+        public void BeginBuildsAWorldFromTheShippedFilesThatRunsAYear()
+        {
+            GameHost.run(() =>
+            {
+                WorldManager world = GameHost.newWorld();
+
+                Assert.Equal(70, TileMap.getMapSize());
+                Assert.NotNull(world.getWorldMap().getTile(new Vector2(69, 69)));
+                FactionManager factions = world.getFactionManager();
+                string[] names = Enumerable.Range(0, factions.getFactionCount()).Select(i => factions.getFactionAtIndex(i).getFactionName()).ToArray();
+                Assert.Equal(new[] { "Qin", "Zhao", "Yan", "Wei", "Hann", "Chu", "Qi" }, names);
+
+                List<Settlement> settlements = SettlementManager.getList();
+                foreach (Settlement settlement in settlements)
+                {
+                    Assert.Contains(settlement, settlement.getFaction().getSettlementList());
+                    Assert.NotNull(settlement.getPrefect());
+                    Assert.Equal(5, settlement.getAgents().Count(a => a.getAgentRole() is MinisterRole));
+                }
+                for (int i = 0; i < factions.getFactionCount(); i++)
+                    Assert.IsType<SovereignRole>(factions.getFactionAtIndex(i).getSovereign().getAgentRole());
+                Assert.Equal("Qi", world.getPlayer().getFaction().getFactionName());
+                Assert.IsType<GeneralRole>(world.getPlayer().getAgentRole());
+
+                int[] population = settlements.Select(s => s.getPopulation()).ToArray();
+                string[] ritual = settlements.Select(s => s.getPolicySet().retrievePolicy("ritual").getName()).ToArray();
+
+                // a year of days, on the clock as the map screen runs it
+                Window gameWindow = new Window(Game1.spriteBatch, new Rectangle(0, 0, 800, 600), true, false, false, false, Color.White);
+                WorldMapItem map = new WorldMapItem(world, gameWindow, new TimeUnit(), new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(35 * 10)));
+                gameWindow.addItem(map);
+                while (world.getWorldClock().getYear() < 1)
+                    gameWindow.updateWindow();
+
+                Assert.NotEqual(population, settlements.Select(s => s.getPopulation()).ToArray());
+                // PolicyMaking has chosen the settlements' policies for the year
+                Assert.NotEqual(ritual, settlements.Select(s => s.getPolicySet().retrievePolicy("ritual").getName()).ToArray());
+                float[] intensities = factions.getFactionAtIndex(0).getIntensities();
+                Assert.Equal(1f, intensities.Sum(), 3);
+            });
+        }
+
+        [Fact]
+        public void ShippedFuzzyRulesWeighTheirInputs()
+        {
+            GameHost.run(() =>
+            {
+                // the sovereign's choice of a city to attack, as SovereignRole builds it
+                FuzzyReader reader = new FuzzyReader("Sovereign Fuzzy");
+                FuzzyController attack = new FuzzyController();
+                attack.addFuzzyVariable(reader.getFuzzyVariable("City Proximity"));
+                attack.addFuzzyVariable(reader.getFuzzyVariable("City Defenses"));
+                attack.addRule(reader.getFuzzyRule("Low Priority"));
+                attack.addRule(reader.getFuzzyRule("Medium Priority"));
+                attack.addRule(reader.getFuzzyRule("High Priority"));
+                attack.addOutputVariable(reader.getFuzzyVariable("City Priority Output"));
+
+                attack.executeRules(new List<float> { 5, 20 });
+                float nearAndWeak = attack.getDeffuzification();
+                attack.executeRules(new List<float> { 60, 250 });
+                float farAndStrong = attack.getDeffuzification();
+                Assert.InRange(nearAndWeak, 50, 100);
+                Assert.InRange(farAndStrong, 0, 50);
+                Assert.Throws<Exception>(() => attack.executeRules(new List<float> { 5 }));
+
+                // a faction's power, through the intermediate political and material power
+                FuzzyReader civic = new FuzzyReader("Civic Fuzzy");
+                Func<string, float[], float> power = (who, inputs) =>
+                {
+                    FuzzyController controller = new FuzzyController();
+                    foreach (string variable in new[] { "Culture Output", "Military Success", "Wealth Distribution", "Troop Distribution", "Faction Density", "Political Power", "Material Power" })
+                        controller.addFuzzyVariable(civic.getFuzzyVariable(variable));
+                    controller.addOutputVariable(civic.getFuzzyVariable("Power"));
+                    foreach (string level in new[] { "Low", "Medium", "High" })
+                    {
+                        controller.addRule(civic.getFuzzyRule(who + " " + level + " Material Power"));
+                        controller.addRule(civic.getFuzzyRule(who + " " + level + " Political Power"));
+                    }
+                    foreach (string level in new[] { "Low", "Medium", "High" })
+                    {
+                        controller.addRule(civic.getFuzzyRule(level + " Power Political"));
+                        controller.addRule(civic.getFuzzyRule(level + " Power Material"));
+                    }
+                    controller.executeRules(inputs);
+                    return controller.getDeffuzification();
+                };
+                float compact = power("Sov", new float[] { 80, 10, 90, 90, 2 });
+                float scattered = power("Sov", new float[] { 80, 10, 10, 10, 60 });
+                Assert.True(compact > scattered, compact + " " + scattered);
+                Assert.True(power("Min", new float[] { 80, 10, 33, 33, 60 }) > power("Sov", new float[] { 80, 10, 33, 33, 60 }));
+            });
+        }
+
+        [Fact]
+        public void BuildingTreeLoadsTheBuildingsReachableFromRoot()
+        {
+            GameHost.run(() =>
+            {
+                BuildingTree tree = BuildingTree.getSingleton();
+                Building root = tree.getBuilding("Root");
+                Assert.Equal(new[] { "Granary", "Barracks", "Market", "Temple" }, root.getChildren().Select(b => b.getName()));
+
+                Building irrigation = tree.getBuilding("Granary").getChildren().Single();
+                Assert.Same(tree.getBuilding("Irrigation"), irrigation);
+                Assert.Equal(0.2f, irrigation.getTileHarvestMultipliers()["Grassland"]);
+                Assert.Equal(0.05f, irrigation.getTileHealthMultipliers()["Marsh"]);
+                Assert.Equal(90, irrigation.getBuildingValue().getInternalValue("Agriculture"));
+                Assert.Equal(0.1f, tree.getBuilding("Granary").getHarvestMultiplier());
+                Assert.Throws<KeyNotFoundException>(() => tree.getBuilding("Palace"));
+            });
+        }
+
+        [Fact]
+        public void TradeFollowsTheSettlementsRitual()
+        {
+            GameHost.run(() =>
+            {
+                WorldManager world = GameHost.newWorld();
+                Settlement settlement = SettlementManager.getList()[0];
+                FreeTrade trade = new FreeTrade();
+
+                Func<Policy, int> monthOfTrade = ritual =>
+                {
+                    settlement.swapPolicy(ritual);
+                    settlement.setWealth(0);
+                    trade.updateSettlement(settlement, GameHost.field<SettlementUpdater>(settlement, "settlementUpdater"), world.getWorldMap(), new TimeUnit(0, 0, 1, 0, 0));
+                    return settlement.getWealth();
+                };
+                int imperial = monthOfTrade(new ImperialRitual());
+                int zhou = monthOfTrade(new ZhouRitual());
+                int frugal = monthOfTrade(new FrugalRitual());
+                Assert.True(imperial > 0);
+                Assert.True(imperial < zhou && zhou < frugal, imperial + " " + zhou + " " + frugal);
+            });
+        }
+    }
+}
