@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Mandate.Window_System;
 using Mandate.World_Movement;
@@ -25,8 +24,6 @@ namespace Mandate.World
         public Agent()
         {
             mission = new Mission();
-            currentPartitions = new List<Partition>();
-            collidingObjects = new List<WorldObject>();
             navigator = new Navigator();
 
             sprite = Game1.textureDictionary["Agent"];

@@ -83,7 +83,6 @@ namespace Mandate.World
             partitionManager.removeObject(this);
             originCoord += direction * Clock.getSegmentsPerUpdate();
             partitionManager.partitionObject(this);
-            currentPartitions = partitionManager.findPartition(this);
         }
     }
 }
