@@ -89,6 +89,12 @@ namespace Mandate.Tests
                 panel.updateWindow();
                 Assert.True(listener.containsSettlement());
                 Assert.Same(settlement, listener.getObject());
+
+                // zoomed in, a tile is hit over all of its drawn size
+                world.scaleMap(1.3f);
+                listener.checkMouse(map, clickAt(tile.getOrigin() * 1.3f + new Vector2(20, 20)));
+                Assert.True(listener.containsTile());
+                Assert.Equal(tile.getArrayCoord(), ((Tile)listener.getObject()).getArrayCoord());
             });
         }
 

@@ -94,6 +94,8 @@ namespace Mandate.Display_System
 
                             tileTexture.X = (int)((t.getOrigin().X + checkOrigin.X) * manager.getScale() + windowPOS.X);
                             tileTexture.Y = (int)((t.getOrigin().Y + checkOrigin.Y) * manager.getScale() + windowPOS.Y);
+                            tileTexture.Width = (int)(tileTexture.Width * manager.getScale());
+                            tileTexture.Height = (int)(tileTexture.Height * manager.getScale());
 
                             if (tileTexture.Contains(p))
                             {
