@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -114,14 +115,28 @@ namespace Mandate.Tests
                 ministers[1].getMission().addTroopObjective(recruits, capital);
                 ministers[1].getMission().getCurrentTroop().setInfantryQuan(12);
 
+                // a step along its way, saved where a comma marks the decimals
+                Agent sovereign = qi.getSovereign();
+                sovereign.setOrigin(sovereign.getOrigin() + new Vector2(0.5f, 0.25f));
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 SaveManager saves = startedGame();
-                saves.saveFile(world, "Zhao-Minister-1", "1");
-                WorldManager loaded = saves.loadFile("Zhao-Minister-1", "1");
+                WorldManager loaded;
+                try
+                {
+                    saves.saveFile(world, "Zhao-Minister-1", "1");
+                    loaded = saves.loadFile("Zhao-Minister-1", "1");
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
                 File.Delete("Zhao-Minister-1_1.msf");
 
                 Agent walker = loaded.getFactionManager().getFaction("Qi").getSovereign();
                 Assert.True(walker.getOnMap());
                 Assert.Equal(refuge.getTileCoord(), walker.getDestinationCoord());
+                Assert.Equal(sovereign.getOrigin(), walker.getOrigin());
 
                 Agent loadedGeneral = loaded.getAgentManager().getAgentList().First(a => a.getAgentRole() is GeneralRole && a.getFaction().getFactionName() == "Zhao");
                 GeneralRole loadedRole = (GeneralRole)loadedGeneral.getAgentRole();

@@ -10,6 +10,7 @@ using Mandate.World.Settlement_Logic;
 using Mandate.World.Value_Logic;
 using Microsoft.Xna.Framework;
 using System.IO;
+using System.Globalization;
 
 
 namespace Mandate.Save_System
@@ -43,7 +44,7 @@ namespace Mandate.Save_System
             Vector2 tempVec2 = currentWorld.getPlayer().getSettlement().getHomeTile().getArrayCoord();
             //Date of save
             information += "   " + moment.Month + "/" + moment.Day + "/" + moment.Year;
-            String worldCoord = tempVec.X + "," + tempVec.Y;
+            String worldCoord = tempVec.X.ToString(CultureInfo.InvariantCulture) + "," + tempVec.Y.ToString(CultureInfo.InvariantCulture);
             String settlementCoord = tempVec2.X + "," + tempVec2.Y;
 
             //Add the header data
@@ -208,7 +209,7 @@ namespace Mandate.Save_System
         //Saves the agent information
         private void saveAgent(Agent tempAgent, List<String> saveFile)
         {
-            saveFile.Add(tempAgent.getOrigin().X + "," + tempAgent.getOrigin().Y);
+            saveFile.Add(tempAgent.getOrigin().X.ToString(CultureInfo.InvariantCulture) + "," + tempAgent.getOrigin().Y.ToString(CultureInfo.InvariantCulture));
             saveFile.Add("" + tempAgent.getOnMap());
 
 

@@ -2,6 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using Mandate.Single_Player;
 using Mandate.World;
@@ -53,7 +54,7 @@ namespace Mandate.Save_System
 
             String[] mapInfo = secondLine.Split(new char[] { ',' });
 
-            Vector2 mapDimensions = new Vector2(Single.Parse(mapInfo[0]), Single.Parse(mapInfo[1]));
+            Vector2 mapDimensions = new Vector2(Single.Parse(mapInfo[0], CultureInfo.InvariantCulture), Single.Parse(mapInfo[1], CultureInfo.InvariantCulture));
 
             String thirdLine = saveFile.ElementAt(2);
 
@@ -343,7 +344,7 @@ namespace Mandate.Save_System
 
             String[] agentOriginInfo = agentOrigin.Split(new char[] { ',' });
 
-            newAgent.setOrigin(new Vector2(Single.Parse(agentOriginInfo[0]), Single.Parse(agentOriginInfo[1])));
+            newAgent.setOrigin(new Vector2(Single.Parse(agentOriginInfo[0], CultureInfo.InvariantCulture), Single.Parse(agentOriginInfo[1], CultureInfo.InvariantCulture)));
 
             //determine whether the agent was or is on the map
             newAgent.setOnMap(Boolean.Parse(saveFile.ElementAt(++i)));
