@@ -67,86 +67,88 @@ namespace Mandate.World_Movement
 
         private Hashtable Astar(PriorityQueue openSet, Hashtable openHash, Hashtable closedSet)
         {
-            PathNode current = openSet.Dequeue();
-
-            if (current == null)
-                return null;
-
-            Vector2 currentTile = current.getChild();
-
-            // End of path has been found
-            if (currentTile == pathEnd)
+            // One node is explored a pass, until the end is found or nothing is left to explore
+            while (true)
             {
-                closedSet.Add(pathEnd, current);
+                PathNode current = openSet.Dequeue();
 
-                return closedSet;
-            }
-            else if (openSet.isEmpty())
-                return null;
-            else
-            {
-                // Iterate through all surrounding nodes
-                for (int y = -1; y < 2; y++)
+                if (current == null)
+                    return null;
+
+                Vector2 currentTile = current.getChild();
+
+                // End of path has been found
+                if (currentTile == pathEnd)
                 {
-                    for (int x = -1; x < 2; x++)
-                    {
-                        // Used later for evaluating the distance between this node and the destination
-                        Vector2 nodeTile = new Vector2(currentTile.X + x, currentTile.Y + y);
+                    closedSet.Add(pathEnd, current);
 
-                        PathNode neighbour = new PathNode(currentTile, nodeTile);
-
-                        // Do not evaulate itself
-                        if (x == 0 && y == 0)
-                            continue;
-
-                        // Ignore the node if it is already in a set
-                        if (openHash.ContainsKey(nodeTile) || closedSet.ContainsKey(nodeTile))
-                            continue;
-
-                        // Node is outside of the map
-                        if (nodeTile.X >= TileMap.getMapSize() || nodeTile.Y >= TileMap.getMapSize()
-                            || nodeTile.X < 0 || nodeTile.Y < 0)
-                            continue;
-
-                        Tile worldTile = TileMap.getTileClone(nodeTile);
-
-                        if (!worldTile.isTilePassable())
-                            continue;
-
-                        // Diagonal case
-                        if (x != 0 && y != 0)
-                        {
-                            int testX = x;
-
-                            int testY = y;
-
-                            if (x < 0)
-                                testX = x + 1;
-                            else
-                                testX = x - 1;
-
-                            if (!TileMap.getTileClone(new Vector2(currentTile.X + testX, currentTile.Y + y)).isTilePassable())
-                                continue;
-
-                            if (y < 0)
-                                testY = y + 1;
-                            else
-                                testY = y - 1;
-
-                            if (!TileMap.getTileClone(new Vector2(currentTile.X + x, currentTile.Y + testY)).isTilePassable())
-                                continue;
-                        }
-
-                        openSet.Enqueue(neighbour, evaluateNode(nodeTile));
-
-                        openHash.Add(nodeTile, neighbour);
-                    }
+                    return closedSet;
                 }
+                else if (openSet.isEmpty())
+                    return null;
+                else
+                {
+                    // Iterate through all surrounding nodes
+                    for (int y = -1; y < 2; y++)
+                    {
+                        for (int x = -1; x < 2; x++)
+                        {
+                            // Used later for evaluating the distance between this node and the destination
+                            Vector2 nodeTile = new Vector2(currentTile.X + x, currentTile.Y + y);
 
-                // Since all the neighbours have been assessed, move the current to the explored set
-                closedSet.Add(currentTile, current);
+                            PathNode neighbour = new PathNode(currentTile, nodeTile);
 
-                return Astar(openSet, openHash, closedSet);
+                            // Do not evaulate itself
+                            if (x == 0 && y == 0)
+                                continue;
+
+                            // Ignore the node if it is already in a set
+                            if (openHash.ContainsKey(nodeTile) || closedSet.ContainsKey(nodeTile))
+                                continue;
+
+                            // Node is outside of the map
+                            if (nodeTile.X >= TileMap.getMapSize() || nodeTile.Y >= TileMap.getMapSize()
+                                || nodeTile.X < 0 || nodeTile.Y < 0)
+                                continue;
+
+                            Tile worldTile = TileMap.getTileClone(nodeTile);
+
+                            if (!worldTile.isTilePassable())
+                                continue;
+
+                            // Diagonal case
+                            if (x != 0 && y != 0)
+                            {
+                                int testX = x;
+
+                                int testY = y;
+
+                                if (x < 0)
+                                    testX = x + 1;
+                                else
+                                    testX = x - 1;
+
+                                if (!TileMap.getTileClone(new Vector2(currentTile.X + testX, currentTile.Y + y)).isTilePassable())
+                                    continue;
+
+                                if (y < 0)
+                                    testY = y + 1;
+                                else
+                                    testY = y - 1;
+
+                                if (!TileMap.getTileClone(new Vector2(currentTile.X + x, currentTile.Y + testY)).isTilePassable())
+                                    continue;
+                            }
+
+                            openSet.Enqueue(neighbour, evaluateNode(nodeTile));
+
+                            openHash.Add(nodeTile, neighbour);
+                        }
+                    }
+
+                    // Since all the neighbours have been assessed, move the current to the explored set
+                    closedSet.Add(currentTile, current);
+                }
             }
         }
 
