@@ -7,8 +7,8 @@ using Mandate.World.Value_Logic;
 namespace Mandate.Single_Player
 {
     /// <summary>
-    /// The player's character, named "Faction-Role-N". It keeps its home settlement without
-    /// joining that settlement's agents, and no AI decides for it.
+    /// The player's character, named "Faction-Role-N". It takes the place of an agent of its
+    /// role in its faction, and no AI decides for it.
     /// </summary>
     class PlayerAgent : Agent
     {

@@ -39,6 +39,10 @@ namespace Mandate.Tests
                     Assert.IsType<SovereignRole>(factions.getFactionAtIndex(i).getSovereign().getAgentRole());
                 Assert.Equal("Qi", world.getPlayer().getFaction().getFactionName());
                 Assert.IsType<GeneralRole>(world.getPlayer().getAgentRole());
+                // the player is its faction's general, in its capital
+                Assert.Contains(world.getPlayer(), world.getAgentManager().getAgentList());
+                Assert.Contains(world.getPlayer(), world.getPlayer().getFaction().getSettlementList()[0].getAgents());
+                Assert.Single(world.getAgentManager().getAgentList(), a => a.getAgentRole() is GeneralRole && a.getFaction() == world.getPlayer().getFaction());
 
                 int[] population = settlements.Select(s => s.getPopulation()).ToArray();
                 string[] ritual = settlements.Select(s => s.getPolicySet().retrievePolicy("ritual").getName()).ToArray();
@@ -47,6 +51,11 @@ namespace Mandate.Tests
                 Window gameWindow = new Window(Game1.spriteBatch, new Rectangle(0, 0, 800, 600), true, false, false, false, Color.White);
                 WorldMapItem map = new WorldMapItem(world, gameWindow, new TimeUnit(), new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(35 * 10)));
                 gameWindow.addItem(map);
+                Clock clock = world.getWorldClock();
+                Assert.False(clock.isClockPaused());
+                clock.toggleClock();
+                Assert.True(clock.isClockPaused());
+                clock.toggleClock();
                 while (world.getWorldClock().getYear() < 1)
                     gameWindow.updateWindow();
 
@@ -80,6 +89,13 @@ namespace Mandate.Tests
                 Assert.InRange(nearAndWeak, 50, 100);
                 Assert.InRange(farAndStrong, 0, 50);
                 Assert.Throws<Exception>(() => attack.executeRules(new List<float> { 5 }));
+
+                // a rule of lesser intensity weighs the least of its antecedents (near: 1, defenses: 0.6)
+                FuzzyVariable priority = reader.getFuzzyVariable("City Priority Output");
+                reader.getFuzzyRule("High Priority").setIntensity(0.5f);
+                attack.executeRules(new List<float> { 5, 70 });
+                Assert.Equal(0.3f, priority.getFuzzyValue(priority.getMemberSet("High")), 3);
+                attack.getDeffuzification();
 
                 // a faction's power, through the intermediate political and material power
                 FuzzyReader civic = new FuzzyReader("Civic Fuzzy");
@@ -125,6 +141,76 @@ namespace Mandate.Tests
                 Assert.Equal(90, irrigation.getBuildingValue().getInternalValue("Agriculture"));
                 Assert.Equal(0.1f, tree.getBuilding("Granary").getHarvestMultiplier());
                 Assert.Throws<KeyNotFoundException>(() => tree.getBuilding("Palace"));
+
+                // a settlement adds up its buildings' terrain bonuses terrain by terrain, and takes a removed one's off
+                Settlement settlement = GameHost.newWorld().getSettlementManager().getSettlement(0);
+                SettlementUpdater updater = GameHost.field<SettlementUpdater>(settlement, "settlementUpdater");
+                object[] harbour = new object[20];
+                harbour[0] = new Dictionary<string, float> { { "Ocean", 0.5f }, { "Grassland", 0.1f } };
+                harbour[14] = "Harbour";
+                settlement.addBuilding(irrigation.createClone());
+                settlement.addBuilding(new Building(harbour));
+                Dictionary<string, float> harvest = updater.getTileHarvestMultipliers();
+                Assert.Equal(0.5f, harvest["Ocean"], 3);
+                Assert.Equal(0.3f, harvest["Grassland"], 3);
+                Assert.Equal(0.2f, harvest["Plains"], 3);
+                settlement.removeBuilding(irrigation);
+                Assert.Equal(0.1f, harvest["Grassland"], 3);
+                Assert.Equal(0f, harvest["Plains"], 3);
+                Assert.Equal(0.2f, irrigation.getTileHarvestMultipliers()["Grassland"]);
+            });
+        }
+
+        [Fact]
+        public void MinisterRaisesTroopsWithinTheSettlementsMeans()
+        {
+            GameHost.run(() =>
+            {
+                WorldManager world = GameHost.newWorld();
+                Settlement capital = world.getFactionManager().getFaction("Zhao").getSettlementList()[0];
+                Mission mission = capital.getAgents().First(a => a.getAgentRole() is MinisterRole).getMission();
+                Troop objective = new Troop();
+                objective.setInfantryQuan(10);
+                objective.setArcherQuan(10);
+                mission.addTroopObjective(objective, capital);
+                mission.getCurrentTroop().setInfantryQuan(12);
+                capital.setProductionRate(50);
+                capital.setWealth(150);
+                int garrison = capital.getGarrison().getTotalQuantity();
+
+                // 12 of 20 raised; the wealth pays for 15 more
+                mission.updateMission(capital);
+                Assert.Equal(garrison, capital.getGarrison().getTotalQuantity());
+                Assert.Equal(27, mission.getCurrentTroop().getInfantryQuan());
+                Assert.Equal(0, capital.getWealth());
+
+                mission.updateMission(capital);
+                Assert.Equal(garrison + 20, capital.getGarrison().getTotalQuantity());
+                Assert.False(mission.hasMission());
+            });
+        }
+
+        [Fact]
+        public void SovereignDefendsAgainstTheStrongestEnemyCities()
+        {
+            GameHost.run(() =>
+            {
+                WorldManager world = GameHost.newWorld();
+                Faction qi = world.getFactionManager().getFaction("Qi");
+                Settlement capital = qi.getSettlementList()[0];
+                SovereignRole sovereign = (SovereignRole)qi.getSovereign().getAgentRole();
+                foreach (Settlement s in SettlementManager.getList())
+                    s.getGarrison().setInfantryQuan(0);
+
+                Func<int> defence = () =>
+                {
+                    sovereign.updateMotivation(qi.getSovereign().getAgentMotivation(), new TimeUnit(0, 0, 1, 0, 0));
+                    return sovereign.getSettlementMilitaryPlan(capital).getInternalValue("Defend");
+                };
+                int unthreatened = defence();
+                // Yan's second city, near Qi's capital, with six enemy cities after it in the list
+                world.getFactionManager().getFaction("Yan").getSettlementList()[1].getGarrison().setInfantryQuan(1000);
+                Assert.True(defence() > unthreatened, unthreatened + "");
             });
         }
 

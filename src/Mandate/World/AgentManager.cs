@@ -55,6 +55,7 @@ namespace Mandate.World {
             for (int i = 0; i < factionManager.getFactionCount(); i++) {
                 // Get the faction.
                 Faction currentFaction = factionManager.getFactionAtIndex(i);
+                needToMakePlayerAgent = currentFaction == player.getFaction();
 
                 // Get the first settlement in his faction.
                 Settlement capitolCity = currentFaction.getSettlementList().ElementAt(0);
@@ -108,6 +109,7 @@ namespace Mandate.World {
                         if (k == 0 && needToMakePlayerAgent && player.getAgentRole() is MinisterRole) {
                             this.agentList.Add(player);
                             player.setHomeSettlement(currentSettlement);
+                            needToMakePlayerAgent = false;
                         }
 
                         else {

@@ -172,7 +172,7 @@ namespace Mandate.World
 
         public bool isClockPaused()
         {
-            return isRunning;
+            return !isRunning;
         }
 
         public void toggleClock()

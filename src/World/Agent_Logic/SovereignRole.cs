@@ -113,6 +113,7 @@ namespace Mandate.World.Agent_Logic
                     enemyCityList.Add(s); //Findd settlements under a different faction
                     //Track the best military bases
                     if(s.getGarrison().getTotalQuantity() >= strongestDefense){
+                        strongestDefense = s.getGarrison().getTotalQuantity();
                         if (strongestDefenses.Count > 4)
                             strongestDefenses.Dequeue();
                         strongestDefenses.Enqueue(s.getTileCoord());

@@ -187,22 +187,22 @@ namespace Mandate.World.Settlement_Logic
             if (b.getTileHarvestMultipliers() != null)
             {
                 if (tileHarvestMultipliers.Count == 0)
-                    tileHarvestMultipliers = b.getTileHarvestMultipliers();
+                    tileHarvestMultipliers = new Dictionary<string, float>(b.getTileHarvestMultipliers());
                 else
                 {
-                    for (int i = 0; i < b.getTileHarvestMultipliers().Count; i++)
-                        tileHarvestMultipliers[tileHarvestMultipliers.ElementAt(i).Key] += b.getTileHarvestMultipliers().ElementAt(i).Value;
+                    foreach (KeyValuePair<string, float> terrain in b.getTileHarvestMultipliers())
+                        tileHarvestMultipliers[terrain.Key] = tileHarvestMultipliers.GetValueOrDefault(terrain.Key) + terrain.Value;
                 }
             }
 
             if (b.getTileHealthMultipliers() != null) 
             {
                 if (tileHealthMultipliers.Count == 0)
-                    tileHealthMultipliers = b.getTileHealthMultipliers();
+                    tileHealthMultipliers = new Dictionary<string, float>(b.getTileHealthMultipliers());
                 else
                 {
-                    for (int i = 0; i < b.getTileHealthMultipliers().Count; i++)
-                        tileHealthMultipliers[tileHealthMultipliers.ElementAt(i).Key] += b.getTileHealthMultipliers().ElementAt(i).Value;
+                    foreach (KeyValuePair<string, float> terrain in b.getTileHealthMultipliers())
+                        tileHealthMultipliers[terrain.Key] = tileHealthMultipliers.GetValueOrDefault(terrain.Key) + terrain.Value;
                 }
             }
 
@@ -219,6 +219,7 @@ namespace Mandate.World.Settlement_Logic
             techModifier += b.getTechModifier();
             buildingUpkeep += b.getBuildingUpkeep();
             homeSettlement.setDefense(homeSettlement.getDefense() + b.getDefenseMultiplier());
+            buildingSet.addBuilding(b);
         }
 
         public void removeBuilding(Building b)
@@ -227,14 +228,14 @@ namespace Mandate.World.Settlement_Logic
                 return;
             if (b.getTileHarvestMultipliers() != null)
             {
-                for (int i = 0; i < b.getTileHarvestMultipliers().Count; i++)
-                    tileHarvestMultipliers[tileHarvestMultipliers.ElementAt(i).Key] -= b.getTileHarvestMultipliers().ElementAt(i).Value;
+                foreach (KeyValuePair<string, float> terrain in b.getTileHarvestMultipliers())
+                    tileHarvestMultipliers[terrain.Key] -= terrain.Value;
             }
 
             if (b.getTileHealthMultipliers() != null)
             {
-                for (int i = 0; i < b.getTileHealthMultipliers().Count; i++)
-                    tileHealthMultipliers[tileHealthMultipliers.ElementAt(i).Key] -= b.getTileHealthMultipliers().ElementAt(i).Value;
+                foreach (KeyValuePair<string, float> terrain in b.getTileHealthMultipliers())
+                    tileHealthMultipliers[terrain.Key] -= terrain.Value;
             }
 
             harvestMultiplier -= b.getHarvestMultiplier();
@@ -250,6 +251,7 @@ namespace Mandate.World.Settlement_Logic
             techModifier -= b.getTechModifier();
             buildingUpkeep -= b.getBuildingUpkeep();
             homeSettlement.setDefense(homeSettlement.getDefense() - b.getDefenseMultiplier());
+            buildingSet.removeBuilding(b);
         }
     }
 }

@@ -162,9 +162,9 @@ namespace Mandate.World.Settlement_Logic
 
         public int compareQuantity(Troop t)
         {
-             if(infantryQuan > t.infantryQuan)
+             if(getTotalQuantity() > t.getTotalQuantity())
                 return 1;
-             else if(infantryQuan < t.infantryQuan )
+             else if(getTotalQuantity() < t.getTotalQuantity() )
                 return -1;
             else
                  return 0;

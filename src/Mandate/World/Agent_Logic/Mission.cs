@@ -92,9 +92,9 @@ namespace Mandate.World.Agent_Logic
                         {
                             production = s.getPopulation() / 10;
                         }
-                        else if (production > troopObjective.getTotalQuantity())
+                        if (production > troopObjective.getTotalQuantity())
                             production = troopObjective.getTotalQuantity();
-                        else if (production > s.getWealth() / 10)
+                        if (production > s.getWealth() / 10)
                             production = s.getWealth() / 10;
 
                         currentTroop.setInfantryQuan(currentTroop.getInfantryQuan() + production);

@@ -70,11 +70,11 @@ namespace Mandate.World.Fuzzy_Logic {
                     fuzzValue = ruleAntecedents.ElementAt(i).getFuzzyValue(ruleAntecedentSets.ElementAt(i));
 
                     // Certain rules.
-                    if (isAndRule && fuzzValue < antecedentFuzzValue)
+                    if (isAndRule && fuzzValue * intensity < antecedentFuzzValue)
                         antecedentFuzzValue = fuzzValue * intensity;
 
                     // Uncertain rules.
-                    else if (!isAndRule && fuzzValue > antecedentFuzzValue)
+                    else if (!isAndRule && fuzzValue * intensity > antecedentFuzzValue)
                         antecedentFuzzValue = fuzzValue * intensity;
                 }
             }
