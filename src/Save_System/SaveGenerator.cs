@@ -311,7 +311,7 @@ namespace Mandate.Save_System
             saveFile.Add(motiveString);
         }
 
-        private void saveMission(Mandate.World.Agent_Logic.Mission tempMission, List<String> saveFile)
+        private void saveMission(Mission tempMission, List<String> saveFile)
         {
             if (tempMission.hasBuildingMission())
             {

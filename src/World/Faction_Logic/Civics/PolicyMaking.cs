@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Mandate.World.Agent_Logic;
+using Mandate.World.Settlement_Logic;
+using Mandate.World.Settlement_Logic.Policies;
+using Mandate.World.Value_Logic;
 
 //a civic which determines a factions ideological bend
 
@@ -28,7 +32,7 @@ namespace Mandate.World.Faction_Logic.Civics
         {
             type = "administration";
 
-            interval = "year"; ;
+            interval = "year";
 
             intensity = new Dictionary<String, float>();
 
@@ -45,7 +49,7 @@ namespace Mandate.World.Faction_Logic.Civics
 
         public override void updateFaction(Faction faction, TimeUnit timeDifference)
         {
-            Mandate.World.Value_Logic.IdeologyValue sovereignValues = new Mandate.World.Value_Logic.IdeologyValue(null);
+            IdeologyValue sovereignValues = new IdeologyValue(null);
 
             //dictator ideals will match the sovereigns
             if (intensity["Dictatorship"] > 0)
@@ -60,14 +64,12 @@ namespace Mandate.World.Faction_Logic.Civics
             for (int i = 0; i < faction.getSettlementList().Count; ++i)
             {
                 //regionalist is based upon the ministers average motivation
-                Mandate.World.Value_Logic.IdeologyValue averageValues = new Mandate.World.Value_Logic.IdeologyValue(null);
+                IdeologyValue averageValues = new IdeologyValue(null);
 
                 //prefecture is based upon the prefect
-                Mandate.World.Value_Logic.IdeologyValue prefectValues = new Mandate.World.Value_Logic.IdeologyValue(null);
+                IdeologyValue prefectValues = new IdeologyValue(null);
 
                 Settlement set = faction.getSettlementList().ElementAt(i);
-
-                Mandate.World.Settlement_Logic.PolicySet set1 = set.getPolicySet();
 
                 //get the minister's average ideals
                 if (intensity["Regionalism"] > 0)
@@ -77,7 +79,7 @@ namespace Mandate.World.Faction_Logic.Civics
                     {
                         Agent agent = set.getAgents().ElementAt(j);
 
-                        if (agent.getAgentRole() is Mandate.World.Agent_Logic.MinisterRole)
+                        if (agent.getAgentRole() is MinisterRole)
                         {
                             ministers++;
                             averageValues.findBeliefValueSum(agent.getAgentMotivation());
@@ -103,25 +105,25 @@ namespace Mandate.World.Faction_Logic.Civics
                 //now 'scale' the ideals by their intensity, and then add them together to find our sum
                 Func<int, float, int> intense = (int a, float b) => (int)(a * b);
 
-                Mandate.World.Value_Logic.IdeologyValue i1 = sovereignValues.getClone();
+                IdeologyValue i1 = sovereignValues.getClone();
                 i1.changeAllValues(intense, intensity["Dictatorship"]);
-                Mandate.World.Value_Logic.IdeologyValue i2 = prefectValues.getClone();
+                IdeologyValue i2 = prefectValues.getClone();
                 i2.changeAllValues(intense, intensity["Prefecture"]);
-                Mandate.World.Value_Logic.IdeologyValue i3 = averageValues.getClone();
+                IdeologyValue i3 = averageValues.getClone();
                 i3.changeAllValues(intense, intensity["Regionalism"]);
 
-                Mandate.World.Value_Logic.BeliefValue sum = new Mandate.World.Value_Logic.IdeologyValue(null);
+                BeliefValue sum = new IdeologyValue(null);
 
                 sum.findBeliefValueSum(i1);
                 sum.findBeliefValueSum(i2);
                 sum.findBeliefValueSum(i3);
 
                 //search the policy tree for a policy set closest to the above value
-                Mandate.World.Settlement_Logic.Policies.PolicyTree policyTree = Mandate.World.Settlement_Logic.Policies.PolicyTree.getPolicyTree();
+                PolicyTree policyTree = PolicyTree.getPolicyTree();
 
-                List<Mandate.World.Settlement_Logic.Policy> policySet = policyTree.findClosestPolicySet(sum);
+                List<Policy> policySet = policyTree.findClosestPolicySet(sum);
 
-                foreach (Mandate.World.Settlement_Logic.Policy policy in policySet)
+                foreach (Policy policy in policySet)
                 {
                     set.swapPolicy(policy);
                 }
