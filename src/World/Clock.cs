@@ -27,7 +27,7 @@ namespace Mandate.World
             timeCounter = new TimeUnit(0, 2, 10, 28, 0);
             timeOfSegment = time;
 
-            segmentsPerUpdate = ((float)Program.getGame().TargetElapsedTime.Milliseconds) / ((float)timeOfSegment);
+            segmentsPerUpdate = ((float)Program.getGame().TargetElapsedTime.Milliseconds) / timeOfSegment;
 
             isRunning = true;
         }
@@ -75,7 +75,7 @@ namespace Mandate.World
         public void setTimeInterval(int t)
         {
             timeOfSegment = t;
-            segmentsPerUpdate = ((float)Program.getGame().TargetElapsedTime.Milliseconds) / ((float)timeOfSegment);
+            segmentsPerUpdate = ((float)Program.getGame().TargetElapsedTime.Milliseconds) / timeOfSegment;
         }
 
         public void loadTimeCounter(Save_System.SaveLoader saveLoader, TimeUnit newTime)

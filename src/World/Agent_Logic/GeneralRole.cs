@@ -125,7 +125,7 @@ namespace Mandate.World.Agent_Logic
             {
                 // See if we've arrived
                 Rectangle settlementOrigin = new Rectangle((int)rallyConsideration.getOrigin().X, (int)rallyConsideration.getOrigin().Y, Map_Creation.TileMap.getTileSize(), Map_Creation.TileMap.getTileSize());
-                Rectangle agentOrigin = new Rectangle((int)childAgent.getOrigin().X, (int)childAgent.getOrigin().Y, (int)32, 32);
+                Rectangle agentOrigin = new Rectangle((int)childAgent.getOrigin().X, (int)childAgent.getOrigin().Y, 32, 32);
                 target = rallyConsideration;
 
                 if (settlementOrigin.Intersects(agentOrigin))

@@ -24,7 +24,7 @@ namespace Mandate.World.Agent_Logic
             SovereignRole fac = (SovereignRole)home.getFaction().getSovereign().getAgentRole();
             SettlementPlan plan = fac.getSettlementMilitaryPlan(home);
 
-            float garRatio = (float)home.getGarrison().getTotalQuantity() / (float)home.getPopulation();
+            float garRatio = (float)home.getGarrison().getTotalQuantity() / home.getPopulation();
 
             Random rand = new Random();
 

@@ -155,7 +155,7 @@ namespace Mandate.World.Agent_Logic
             {
                 fuzzyInput.Clear();
                 //Find the garrison ratio to the population (determines if its weakly defended or not)
-                float tempFactor = 100f * ((float)city.getGarrison().getTotalQuantity() / (float)city.getPopulation());
+                float tempFactor = 100f * ((float)city.getGarrison().getTotalQuantity() / city.getPopulation());
                 //Find the proximity to enemy military settlements
                 tempProx = 130; //Start with a highly unlikely number
 
@@ -180,7 +180,7 @@ namespace Mandate.World.Agent_Logic
                 fuzzyInput = new List<float>();
                 float tempRatio = 0f;
                 if(friendlyFactionDefenseTotal > 0)
-                    tempRatio = 100f * ((float)city.getGarrison().getTotalQuantity()/(float)friendlyFactionDefenseTotal);
+                    tempRatio = 100f * ((float)city.getGarrison().getTotalQuantity()/friendlyFactionDefenseTotal);
                 float tempPriority = targetPriority;
                 fuzzyInput.Add(tempRatio); //Ratio of city defense forces to the faction as a whole
                 fuzzyInput.Add(tempPriority); //The defense priority towards the settlement (see above)

@@ -172,8 +172,8 @@ namespace Mandate.World.Faction_Logic
                 }
             }
 
-            culture = culture / (float)homeFaction.getSettlementList().Count;
-            factionDensity = factionDensity / (float)homeFaction.getSettlementList().Count;
+            culture = culture / homeFaction.getSettlementList().Count;
+            factionDensity = factionDensity / homeFaction.getSettlementList().Count;
 
             float[] dictatorIntensities = new float[] { culture, battleVeto + 10.0f, wealthDistribution[0], armyDistribution[0], factionDensity };
             float[] prefectIntensities = new float[] { culture, battleVeto + 10.0f, wealthDistribution[1], armyDistribution[1], factionDensity };

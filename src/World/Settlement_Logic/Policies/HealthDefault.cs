@@ -12,7 +12,7 @@ namespace Mandate.World.Settlement_Logic.Policies {
         }
 
         public override void updateSettlement(Settlement home, SettlementUpdater updater, TileMap tileMap, TimeUnit timeDifference) {
-            float ratioToMax = (float)home.getPopulation() / 300000f;
+            float ratioToMax = home.getPopulation() / 300000f;
             float multiplier = updater.getHealthMultiplier();
 
             home.setHealth(multiplier);
