@@ -69,13 +69,9 @@ namespace Mandate.Premade_Menus
             addMenuNode(fileList);
             changeCurrentNode(fileList);
 
-            Vector2 menuLocation = new Vector2(menuWidth * 0.4f, menuHeight * 0.2f);
-
             String[] IDs = SaveManager.getSingleton().getIDs(character);
 
             String[] times = SaveManager.getSingleton().getSaveTimes(character);
-
-            SpriteFont font = Program.getGame().Content.Load<SpriteFont>("Pericles");
 
             if (IDs != null)
             {

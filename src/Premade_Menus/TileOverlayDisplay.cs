@@ -23,7 +23,6 @@ namespace Mandate.Premade_Menus
         {
             tileOverlay = overlay;
 
-            float w = homeWindow.getWindowSpan().Width;
             float h = homeWindow.getWindowSpan().Height;
 
             cultureBox = new MenuCheckBox("PlainButton", "Culture", new Vector2(20, h*0.1f),  1);

@@ -377,11 +377,6 @@ namespace Mandate.State_Engine
                                         DAY_TEXT + this.World.getWorldClock().getDay();
             clockDisplay.setString(clockDisplayString);
 
-            GamePadState gPad = GamePad.GetState(PlayerIndex.One);
-            KeyboardState kbState = Keyboard.GetState();
-
-            
-
             // If they push the Slow Clock button then slow it Down!
             if (slowClock.getMenuButtonState() is ClickButtonState)
             {

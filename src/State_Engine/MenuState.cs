@@ -78,9 +78,6 @@ namespace Mandate.State_Engine
         {
             GamePadState gamepadState = GamePad.GetState(PlayerIndex.One);
             KeyboardState keyboardState = Keyboard.GetState();
-            MouseState mouseState = Mouse.GetState();
-
-            Vector2 mouseVector = new Vector2(mouseState.X, mouseState.Y);
 
             this.menuWindow.updateWindow();
         }

@@ -186,8 +186,6 @@ namespace Mandate.Window_System
         {
             //now drawing the Window Pane as a set of 9 block textures
             
-            //setting the drawing location of the topleft corner
-            Vector2 drawLocation = new Vector2(windowSpan.X, windowSpan.Y);
             //grabbing the edge source rectangles
             Rectangle sourceBlock = new Rectangle(0, 0, 16, 16);
 

@@ -36,8 +36,6 @@ namespace Mandate.Window_System
 
         protected override void updateItem()
         {
-			GamePadState currentState = GamePad.GetState(PlayerIndex.One);
-			KeyboardState keyboard = Keyboard.GetState();
 			//Temporary for debugging purposes
 			if(Keyboard.GetState().IsKeyDown(Keys.S))
 			{

@@ -90,7 +90,6 @@ namespace Mandate.World
                 Vector2 valSet;
 
                 //adding day segments on an ArbThreshhold of 10
-                valSet = new Vector2();
                 valSet = calculateExcessTime(timeCounter.daySegment, interval.daySegment, segmentThreshold);
                 timeCounter.daySegment = (int)valSet.X;
                 float exsDay = valSet.Y;
@@ -260,9 +259,7 @@ namespace Mandate.World
         //returns true if the values of timeDifference are all 0
         public bool isZero()
         {
-            int counter = 0;
-
-            counter = year + season + month + day + daySegment;
+            int counter = year + season + month + day + daySegment;
 
             if (counter == 0)
             {

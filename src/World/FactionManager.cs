@@ -34,8 +34,6 @@ namespace Mandate.World
          */
         private FactionManager()
         {
-            Game game = Program.getGame();
-
             factionList = new List<Faction>();
             Random randomizer = new Random();
 

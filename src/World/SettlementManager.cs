@@ -139,7 +139,6 @@ namespace Mandate.World
         {
             if (newOrigin.X > 0 || newOrigin.Y > 0)
                 return;
-            Vector2 change = originCoord - newOrigin;
             originCoord = newOrigin;
         }
 

@@ -32,14 +32,12 @@ namespace Mandate.World
         {
             int mapSize = 70;
             this.worldClock = new Clock(35);
-            string dateString = "Year: " + this.worldClock.getYear() + "    Season: " + this.worldClock.getSeason() + "    Month: " + this.worldClock.getMonth() + "    Day: " + this.worldClock.getDay();
 
             WorldList = new List<WorldObject>();
             WorldManager.partitionList = new List<Partition>();
             factionManager = FactionManager.getSingleton();
             
             this.worldMap = new TileMap(mapSize);
-            int tSize = TileMap.getTileSize();
             settlementManager = new SettlementManager(worldMap, factionManager);
             
             // Create Player
@@ -59,7 +57,6 @@ namespace Mandate.World
             WorldList.Add(agentManager);
 
             // Create Partitions here
-            int worldSize = mapSize * tSize;
             partitionManager = PartitionManager.getSingleton();
             List<Partition> newPartitions = worldMap.partitionTiles(partitionManager);
             partitionManager.setPartitions(newPartitions);
@@ -246,8 +243,6 @@ namespace Mandate.World
 
             if (((float)(tileSize * this.scale * mapSize) + (newOrigin.X * this.scale) < 840) || ((float)(tileSize * this.scale * mapSize) + (newOrigin.Y * this.scale) < 710))
                 return;
-
-            Vector2 moveVector = this.originCoord - newOrigin;
             this.originCoord = newOrigin;
         }
         /// <summary>

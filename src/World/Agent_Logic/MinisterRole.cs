@@ -24,8 +24,6 @@ namespace Mandate.World.Agent_Logic
             SovereignRole fac = (SovereignRole)home.getFaction().getSovereign().getAgentRole();
             SettlementPlan plan = fac.getSettlementMilitaryPlan(home);
 
-            float garRatio = (float)home.getGarrison().getTotalQuantity() / home.getPopulation();
-
             Random rand = new Random();
 
             int runningTotal = 0;
