@@ -52,25 +52,25 @@ namespace Mandate.Save_System
 
             String secondLine = saveFile.ElementAt(1);
 
-            String[] mapInfo = secondLine.Split(new char[] { ',' });
+            String[] playerOriginInfo = secondLine.Split(new char[] { ',' });
 
-            Vector2 mapDimensions = new Vector2(Single.Parse(mapInfo[0], CultureInfo.InvariantCulture), Single.Parse(mapInfo[1], CultureInfo.InvariantCulture));
+            Vector2 playerOrigin = new Vector2(Single.Parse(playerOriginInfo[0], CultureInfo.InvariantCulture), Single.Parse(playerOriginInfo[1], CultureInfo.InvariantCulture));
 
             String thirdLine = saveFile.ElementAt(2);
 
-            String[] playerInfo = thirdLine.Split(new char[] { ',' });
+            String[] settlementInfo = thirdLine.Split(new char[] { ',' });
 
-            Vector2 playerAgentOrigin = new Vector2(Single.Parse(playerInfo[0]), Single.Parse(playerInfo[1]));
+            Vector2 playerSettlementCoord = new Vector2(Single.Parse(settlementInfo[0]), Single.Parse(settlementInfo[1]));
 
-            int seed = 70;
+            int mapSize = 70;
 
             //create a faction manager
             FactionManager newFactionManager = FactionManager.getSingleton(this);
 
             //create faction out of existing faction names (colors will be modified in next loop section)
-            String fifthLine = saveFile.ElementAt(6);
+            String seventhLine = saveFile.ElementAt(6);
 
-            String[] factionNames = fifthLine.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            String[] factionNames = seventhLine.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             Random colorMachine = new Random();
 
@@ -83,7 +83,7 @@ namespace Mandate.Save_System
             SettlementManager newSettlementManager = new SettlementManager(this);
 
             //setup new map with passed dimensions
-            TileMap newMap = new TileMap(seed);
+            TileMap newMap = new TileMap(mapSize);
 
             //get new partition manager
             PartitionManager newPartitionManager = PartitionManager.getSingleton();
@@ -97,9 +97,9 @@ namespace Mandate.Save_System
             //load new world clock
             Clock worldClock = new Clock(Int32.Parse(saveFile.ElementAt(4)));
 
-            String fourthLine = saveFile.ElementAt(5);
+            String sixthLine = saveFile.ElementAt(5);
 
-            String[] timeUnitInfo = fourthLine.Split(new char[] { ',' });
+            String[] timeUnitInfo = sixthLine.Split(new char[] { ',' });
 
             TimeUnit worldClockTimeUnit = new TimeUnit(Int32.Parse(timeUnitInfo[0]), Int32.Parse(timeUnitInfo[1]), Int32.Parse(timeUnitInfo[2]), Int32.Parse(timeUnitInfo[3]), Int32.Parse(timeUnitInfo[4]));
             
@@ -121,7 +121,7 @@ namespace Mandate.Save_System
                     Tile newTile = newMap.getTile(traversal);
                     modifyTile(saveFile, newTile);
 
-                    if (traversal.X == seed - 1)
+                    if (traversal.X == mapSize - 1)
                     {
                         traversal.X = 0.0f;
                         traversal.Y += 1.0f;
@@ -153,8 +153,8 @@ namespace Mandate.Save_System
             }
 
             //setup a new player agent, now that its settlement is loaded
-            Settlement playerSettlement = newSettlementManager.findSettlement(playerAgentOrigin);
-            PlayerAgent newPlayerAgent = new PlayerAgent(parts[0], parts[1], mapDimensions, playerSettlement);
+            Settlement playerSettlement = newSettlementManager.findSettlement(playerSettlementCoord);
+            PlayerAgent newPlayerAgent = new PlayerAgent(parts[0], parts[1], playerOrigin, playerSettlement);
 
             //partition the map and settlements
             newPartitionManager.setPartitions(newMap.partitionTiles(newPartitionManager));
