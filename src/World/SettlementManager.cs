@@ -46,12 +46,12 @@ namespace Mandate.World
                         if (variables[j].Contains("x="))
                         {
                             settlementcoord.X = int.Parse(variables[j + 1]);
-                            settlementcoord.X = (float)Math.Floor(settlementcoord.X / 32.0f);
+                            settlementcoord.X = (float)Math.Floor(settlementcoord.X / TileMap.getTileSize());
                         }
                         if (variables[j].Contains("y="))
                         {
                             settlementcoord.Y = int.Parse(variables[j + 1]);
-                            settlementcoord.Y = (float)Math.Floor(settlementcoord.Y / 32.0f);
+                            settlementcoord.Y = (float)Math.Floor(settlementcoord.Y / TileMap.getTileSize());
                         }
                         if (variables[j].Contains("Faction"))
                         {
