@@ -73,7 +73,7 @@ namespace Mandate.World.Agent_Logic
         /* Updates the leader's needs and plans for the faction 1 month at a time
          */
         public override MotivationValue updateMotivation(MotivationValue motivation, TimeUnit timeDifference) {
-            if(timeDifference.month != 0) { //Step 2.7
+            if(timeDifference.month != 0) {
                 decideMilitaryAction(motivation);
             }
             return motivation;
