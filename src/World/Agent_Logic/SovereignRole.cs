@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework;
 namespace Mandate.World.Agent_Logic
 {
     class SovereignRole : AgentRole {
-        private Dictionary<Settlement, SettlementPlan> sovereignPlan; //step 2.7
+        private Dictionary<Settlement, SettlementPlan> sovereignPlan;
         private Faction homeFaction; //Used to store who owns them
         private FuzzyController attackAI;
         private FuzzyController defenseAI;
