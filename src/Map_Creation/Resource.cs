@@ -54,7 +54,7 @@ namespace Mandate.Map_Creation
             float populationMod = this.homeTile.getPopulation() / 10000;
 
             if (populationMod > 1)
-                returnQuantity = (float)(returnQuantity*populationMod);
+                returnQuantity = returnQuantity*populationMod;
 
             return returnQuantity;
         }

@@ -122,11 +122,11 @@ namespace Mandate.World
             float realTime;
             float excess;
 
-            double count = Math.Floor((double)(newTime / threshold));
+            double count = Math.Floor(newTime / threshold);
 
             excess = newTime - (float)(threshold * count);
 
-            realTime = (float)excess;
+            realTime = excess;
 
             Vector2 valueSet = new Vector2(realTime, (float)count);
 

@@ -241,7 +241,7 @@ namespace Mandate.World
             if (newOrigin.X > 0 || newOrigin.Y > 0)
                 return;
 
-            if (((float)(tileSize * this.scale * mapSize) + (newOrigin.X * this.scale) < 840) || ((float)(tileSize * this.scale * mapSize) + (newOrigin.Y * this.scale) < 710))
+            if (((tileSize * this.scale * mapSize) + (newOrigin.X * this.scale) < 840) || ((tileSize * this.scale * mapSize) + (newOrigin.Y * this.scale) < 710))
                 return;
             this.originCoord = newOrigin;
         }
@@ -254,7 +254,7 @@ namespace Mandate.World
             int tileSize = TileMap.getTileSize();
             int mapSize = TileMap.getMapSize();
 
-            if (((float)(tileSize * newScale * mapSize) + (this.getOrigin().X * newScale)) < 840 || ((float)(tileSize * newScale * mapSize) + (this.getOrigin().Y * newScale)) < 710)
+            if (((tileSize * newScale * mapSize) + (this.getOrigin().X * newScale)) < 840 || ((tileSize * newScale * mapSize) + (this.getOrigin().Y * newScale)) < 710)
                 return;
 
             this.setScale(newScale);
