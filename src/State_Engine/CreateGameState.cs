@@ -96,8 +96,8 @@ namespace Mandate.State_Engine
             ButtonChangeItemStateEffect checkboxChuEffect = new ButtonChangeItemStateEffect(chuBox, new UnclickedBoxState());
 
             // Chief Minister Button
-            MenuCheckBox chfMinBox = new MenuCheckBox("PlainCheckBox", "  ", new Vector2(mWidth * 0.35f - 50, mHeight * 0.4f), 1.0f);
-            ButtonChangeItemStateEffect checkboxChfMinEffect = new ButtonChangeItemStateEffect(chfMinBox, new UnclickedBoxState());
+            MenuCheckBox sovereignBox = new MenuCheckBox("PlainCheckBox", "  ", new Vector2(mWidth * 0.35f - 50, mHeight * 0.4f), 1.0f);
+            ButtonChangeItemStateEffect checkboxSovereignEffect = new ButtonChangeItemStateEffect(sovereignBox, new UnclickedBoxState());
 
             // General Button
             MenuCheckBox genBox = new MenuCheckBox("PlainCheckBox", "  ", new Vector2(mWidth * 0.45f - 50, mHeight * 0.4f), 1.0f);
@@ -165,15 +165,15 @@ namespace Mandate.State_Engine
             // Rank Select creation
 
             #region Role Null Exempt Flag Setter Effects
-            chfMinBox.addButtonEffect(checkboxGenEffect);
-            chfMinBox.addButtonEffect(checkboxPrefectEffect);
-            chfMinBox.addButtonEffect(checkboxMinisterEffect);
+            sovereignBox.addButtonEffect(checkboxGenEffect);
+            sovereignBox.addButtonEffect(checkboxPrefectEffect);
+            sovereignBox.addButtonEffect(checkboxMinisterEffect);
 
-            genBox.addButtonEffects(new ButtonEffect[]{checkboxChfMinEffect, checkboxPrefectEffect, checkboxMinisterEffect});
+            genBox.addButtonEffects(new ButtonEffect[]{checkboxSovereignEffect, checkboxPrefectEffect, checkboxMinisterEffect});
 
-            prefectBox.addButtonEffects(new ButtonEffect[] { checkboxChfMinEffect, checkboxGenEffect, checkboxMinisterEffect });
+            prefectBox.addButtonEffects(new ButtonEffect[] { checkboxSovereignEffect, checkboxGenEffect, checkboxMinisterEffect });
 
-            ministerBox.addButtonEffects(new ButtonEffect[] { checkboxChfMinEffect, checkboxGenEffect, checkboxPrefectEffect });
+            ministerBox.addButtonEffects(new ButtonEffect[] { checkboxSovereignEffect, checkboxGenEffect, checkboxPrefectEffect });
             #endregion
 
             // Faction StringDisplays
@@ -186,7 +186,7 @@ namespace Mandate.State_Engine
             StringDisplay chuDisp = new StringDisplay(new Vector2(chuBox.getButtonLocation().X, chuBox.getButtonLocation().Y - 50), "Chu");
 
             // Role StringDisplays
-            StringDisplay chfMinDisp = new StringDisplay(new Vector2(chfMinBox.getButtonLocation().X, chfMinBox.getButtonLocation().Y - 50), "Sovereign");
+            StringDisplay sovereignDisp = new StringDisplay(new Vector2(sovereignBox.getButtonLocation().X, sovereignBox.getButtonLocation().Y - 50), "Sovereign");
             StringDisplay genDisp = new StringDisplay(new Vector2(genBox.getButtonLocation().X, genBox.getButtonLocation().Y - 50), "General");
             StringDisplay prefectDisp = new StringDisplay(new Vector2(prefectBox.getButtonLocation().X, prefectBox.getButtonLocation().Y - 50), "Prefect");
             StringDisplay ministerDisp = new StringDisplay(new Vector2(ministerBox.getButtonLocation().X, ministerBox.getButtonLocation().Y - 50), "Minister");
@@ -194,8 +194,8 @@ namespace Mandate.State_Engine
             // Set up save slot name dependencies
             this.factionBoxes = new MenuCheckBox[] { qiBox, yanBox, zhaoBox, weiBox, hanBox, qinBox, chuBox };
             this.factionDisplay = new StringDisplay[] { qiDisp, yanDisp, zhaoDisp, weiDisp, hanDisp, qinDisp, chuDisp };
-            this.roleBoxes = new MenuCheckBox[] { chfMinBox, genBox, prefectBox, ministerBox };
-            this.roleDisplay = new StringDisplay[] { chfMinDisp, genDisp, prefectDisp, ministerDisp };
+            this.roleBoxes = new MenuCheckBox[] { sovereignBox, genBox, prefectBox, ministerBox };
+            this.roleDisplay = new StringDisplay[] { sovereignDisp, genDisp, prefectDisp, ministerDisp };
             
 
 
