@@ -52,7 +52,7 @@ namespace Mandate.Map_Creation
             cultureMembership = new Dictionary<string, int>();
             resources = new List<Resource>();
             cultureThreshold = threshold;
-            health = (float)1.0;
+            health = 1.0f;
                         
             maxCultureMembership = 30 * 32;
 
@@ -378,11 +378,11 @@ namespace Mandate.Map_Creation
             float popGrowthDisp = (float)population / 100000;
             popGrowth = healthMultiplier - popGrowthDisp * popGrowthDisp;
             if (popGrowth < 0)
-                    popGrowth = (float)0.90;
+                    popGrowth = 0.90f;
 
             if (foodSurplus < 0)
             {                
-                population = (int)Math.Floor(population * (double)0.95);
+                population = (int)Math.Floor(population * 0.95);
 
                 return 0;
             }
