@@ -13,7 +13,7 @@ namespace Mandate.World.Settlement_Logic
     {
         private static BuildingTree singleton;
 
-        private Dictionary<string, Building> buildingSingleton;
+        private Dictionary<string, Building> buildingDictionary;
 
         public static BuildingTree getSingleton()
         {
@@ -24,7 +24,7 @@ namespace Mandate.World.Settlement_Logic
 
         private BuildingTree()
         {
-            buildingSingleton = new Dictionary<string, Building>();
+            buildingDictionary = new Dictionary<string, Building>();
             composeBuilding("Root");
         }
 
@@ -48,7 +48,7 @@ namespace Mandate.World.Settlement_Logic
                     parsing = false; //no more parsing
                     parseList[19] = tempMotivation;
                     Building b = new Building(parseList); //And create a new building        
-                    buildingSingleton.Add((string)parseList[14], b); //Add it into the hash table!
+                    buildingDictionary.Add((string)parseList[14], b); //Add it into the hash table!
                     return b; //and return it
                 }
                 else if (line.Contains('-'))
@@ -170,7 +170,7 @@ namespace Mandate.World.Settlement_Logic
 
         public Building getBuilding(string name)
         {
-            return buildingSingleton[name];
+            return buildingDictionary[name];
         }
 
     }
