@@ -186,24 +186,14 @@ namespace Mandate.World.Settlement_Logic
                 return;
             if (b.getTileHarvestMultipliers() != null)
             {
-                if (tileHarvestMultipliers.Count == 0)
-                    tileHarvestMultipliers = new Dictionary<string, float>(b.getTileHarvestMultipliers());
-                else
-                {
-                    foreach (KeyValuePair<string, float> terrain in b.getTileHarvestMultipliers())
-                        tileHarvestMultipliers[terrain.Key] = tileHarvestMultipliers.GetValueOrDefault(terrain.Key) + terrain.Value;
-                }
+                foreach (KeyValuePair<string, float> terrain in b.getTileHarvestMultipliers())
+                    tileHarvestMultipliers[terrain.Key] = tileHarvestMultipliers.GetValueOrDefault(terrain.Key) + terrain.Value;
             }
 
             if (b.getTileHealthMultipliers() != null) 
             {
-                if (tileHealthMultipliers.Count == 0)
-                    tileHealthMultipliers = new Dictionary<string, float>(b.getTileHealthMultipliers());
-                else
-                {
-                    foreach (KeyValuePair<string, float> terrain in b.getTileHealthMultipliers())
-                        tileHealthMultipliers[terrain.Key] = tileHealthMultipliers.GetValueOrDefault(terrain.Key) + terrain.Value;
-                }
+                foreach (KeyValuePair<string, float> terrain in b.getTileHealthMultipliers())
+                    tileHealthMultipliers[terrain.Key] = tileHealthMultipliers.GetValueOrDefault(terrain.Key) + terrain.Value;
             }
 
             harvestMultiplier += b.getHarvestMultiplier();
