@@ -144,6 +144,7 @@ namespace Mandate.Menu_System
         public void setButtonLocation(Vector2 coord)
         {
             buttonCoord = coord;
+            buttonBorders = Rectangle.Empty;
         }
 
         public SpriteFont getButtonFont()

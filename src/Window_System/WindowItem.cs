@@ -143,7 +143,7 @@ namespace Mandate.Window_System
             Vector2 scale = new Vector2(scaleX, scaleY);
 
             // for determining if the object is within the window
-            Rectangle itemRect = new Rectangle(0, 0, mask.Width, mask.Height);
+            Rectangle itemRect = new Rectangle(0, 0, (int)(mask.Width * scaleX), (int)(mask.Height * scaleY));
             itemRect.X = itemRect.X + (int)texCoord.X;
             itemRect.Y = itemRect.Y + (int)texCoord.Y;
 
@@ -185,7 +185,7 @@ namespace Mandate.Window_System
             // cut the item along the bottom border of the window
             if (itemRect.Bottom > z.Bottom)
             {
-                adjustment = (z.Bottom - itemRect.Bottom) * scaleY;
+                adjustment = (z.Bottom - itemRect.Bottom) / scaleY;
 
                 mask.Height = mask.Height + (int)adjustment;
             }

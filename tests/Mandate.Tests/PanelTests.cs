@@ -132,6 +132,41 @@ namespace Mandate.Tests
             });
         }
 
+        [Fact]
+        public void ScaledSpritesAreCutAtTheWindowsBordersAndMovedButtonsAreHitWhereTheyAre()
+        {
+            GameHost.run(() =>
+            {
+                GraphicsDevice device = GameHost.game.GraphicsDevice;
+                Window window = new Window(Game1.spriteBatch, new Rectangle(0, 0, 32, 32), true, false, false, false, Color.Black);
+                StringDisplay item = new StringDisplay(Vector2.Zero, "");
+                window.addItem(item);
+                using (RenderTarget2D target = new RenderTarget2D(device, 64, 64))
+                using (Texture2D white = new Texture2D(device, 4, 4))
+                {
+                    white.SetData(Enumerable.Repeat(Color.White, 16).ToArray());
+                    device.SetRenderTarget(target);
+                    device.Clear(Color.Black);
+                    // drawn four times its size, 8 pixels past the window's right and bottom borders
+                    item.drawItemSprite(white, new Vector2(24, 24), 4, Color.White);
+                    device.SetRenderTarget(null);
+                    Color[] pixels = new Color[64 * 64];
+                    target.GetData(pixels);
+                    Assert.Equal(Color.White, pixels[30 * 64 + 30]);
+                    Assert.Equal(Color.Black, pixels[30 * 64 + 36]);
+                    Assert.Equal(Color.Black, pixels[36 * 64 + 30]);
+                }
+
+                MenuButton button = new MenuButton("PlainButton", "Go", new Vector2(10, 10), 1);
+                Window buttons = new Window(Game1.spriteBatch, new Rectangle(0, 0, 200, 200), true, false, false, false, Color.White);
+                buttons.addItem(button);
+                buttons.drawWindow();
+                button.setButtonLocation(new Vector2(100, 120));
+                buttons.drawWindow();
+                Assert.Equal(new Point(95, 115), button.getButtonBoundaries().Location);
+            });
+        }
+
         private static Color render(WorldMapItem map, Point pixel)
         {
             GraphicsDevice device = GameHost.game.GraphicsDevice;
