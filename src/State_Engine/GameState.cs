@@ -97,7 +97,7 @@ namespace Mandate.State_Engine
         /// </summary>
         public override void UnloadContent()
         {
-
+            spriteBatch.Dispose();
         }
 
         /// <summary>

@@ -83,7 +83,6 @@ namespace Mandate.State_Engine
         }
         public override void Draw(GameTime gameTime)
         {
-            this.spriteBatch = new SpriteBatch(Program.getGame().GraphicsDevice);
             this.menuWindow.drawWindow();
         }
         private bool checkExitKey(KeyboardState keyboardState, GamePadState gamepadState)

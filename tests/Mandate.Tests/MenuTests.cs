@@ -1,4 +1,5 @@
 using System.Linq;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 using Mandate.Menu_System;
 using Mandate.State_Engine;
@@ -43,6 +44,15 @@ namespace Mandate.Tests
                         Assert.Same(menuState, StateManager.getCurrentState());
                     }
                 }
+
+                // the menu draws with the batch it loaded, and the map screen lets its own go when unloaded
+                SpriteBatch batch = GameHost.field<SpriteBatch>(menuState, "spriteBatch");
+                GameHost.game.RunOneFrame();
+                Assert.Same(batch, GameHost.field<SpriteBatch>(menuState, "spriteBatch"));
+                GameState gameState = new GameState(GameHost.game.graphics, "GameState", "Qi-Sovereign-1", "1");
+                gameState.LoadContent();
+                gameState.UnloadContent();
+                Assert.True(GameHost.field<SpriteBatch>(gameState, "spriteBatch").IsDisposed);
             });
         }
     }
