@@ -34,6 +34,7 @@ namespace Mandate.Save_System
             String tempStr = "" + moment.Minute;
                 if (hour >= 12) isPM = true;
                 if (hour > 12) hour -= 12;
+                if (hour == 0) hour = 12;
                 if (moment.Minute < 10) tempStr = "0" + tempStr;
             information += "";
             information += hour + ":" + tempStr + " ";
