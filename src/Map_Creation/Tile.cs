@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -83,7 +84,7 @@ namespace Mandate.Map_Creation
                     string[] values = tileTypes[i].Split(' ', '-');
 
                     if (values[0].Equals("Yield"))
-                        foodYield = double.Parse(values[1]);
+                        foodYield = double.Parse(values[1], CultureInfo.InvariantCulture);
                     if (values[0].Equals("BeginPop"))
                         population = int.Parse(values[1]);
 

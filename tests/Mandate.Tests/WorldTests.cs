@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -158,6 +159,31 @@ namespace Mandate.Tests
                 Assert.Equal(0.1f, harvest["Grassland"], 3);
                 Assert.Equal(0f, harvest["Plains"], 3);
                 Assert.Equal(0.2f, irrigation.getTileHarvestMultipliers()["Grassland"]);
+            });
+        }
+
+        [Fact]
+        public void ShippedFilesReadAlikeWhereACommaMarksTheDecimals()
+        {
+            GameHost.run(() =>
+            {
+                GameHost.newWorld();
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    Assert.Equal(1.8, new Tile(2, 0, Vector2.Zero).getFoodYield(), 3);
+                    BuildingTree tree = (BuildingTree)Activator.CreateInstance(typeof(BuildingTree), true);
+                    Assert.Equal(0.1f, tree.getBuilding("Granary").getHarvestMultiplier());
+                    Assert.Equal(0.2f, tree.getBuilding("Irrigation").getTileHarvestMultipliers()["Grassland"]);
+                    FuzzyVariable garrison = new FuzzyReader("Sovereign Fuzzy").getFuzzyVariable("Garrison Percentage");
+                    garrison.updateFuzzyValue(0.6f);
+                    Assert.Equal(0.5f, garrison.getFuzzyValue(garrison.getMemberSet("Low")), 3);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
             });
         }
 

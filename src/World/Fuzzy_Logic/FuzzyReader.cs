@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.IO;
 
@@ -79,7 +80,7 @@ namespace Mandate.World.Fuzzy_Logic
 							if (statement.Count() > 1)
 							{
 								String[] pair = statement.Split(new char[] {',', ' '});
-								Point p = new Point(float.Parse(pair[0]), float.Parse(pair[1]));
+								Point p = new Point(float.Parse(pair[0], CultureInfo.InvariantCulture), float.Parse(pair[1], CultureInfo.InvariantCulture));
 								currentMemberSet.addPoint(p);
 							}
 						}
@@ -96,11 +97,11 @@ namespace Mandate.World.Fuzzy_Logic
                         else if (statement.Contains("||"))
                             currentRule.setOrRule();
                         else if (statement.Length < 4)
-                            currentRule.setIntensity(float.Parse(statement));
+                            currentRule.setIntensity(float.Parse(statement, CultureInfo.InvariantCulture));
                         else if (statement.Contains("DoS")) //Degree of Support
                         {
                             String[] DoS = statement.Split('=');
-                            currentRule.setIntensity(float.Parse(DoS[1]));
+                            currentRule.setIntensity(float.Parse(DoS[1], CultureInfo.InvariantCulture));
                         }
                         else if (statement.Contains(">")) //Consequent
                         {

@@ -1,6 +1,7 @@
 using Mandate.World.Value_Logic;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -71,19 +72,19 @@ namespace Mandate.World.Settlement_Logic
                         if (values[0] == "Harvest")
                         {
                             if (values.Count() < 3) //If there is only 1 value here, add it to the userdef class
-                                parseList[2] = values[1];
+                                parseList[2] = float.Parse(values[1], CultureInfo.InvariantCulture);
                             else
                             {//If there's more than one value, you get a whole dictionary
                                 Dictionary<string, float> dict = new Dictionary<string, float>();
-                                dict.Add("Grassland", float.Parse(values[1]));
-                                dict.Add("Plains", float.Parse(values[2]));
-                                dict.Add("Hills", float.Parse(values[3]));
-                                dict.Add("Mountains", float.Parse(values[4]));
-                                dict.Add("Marsh", float.Parse(values[5]));
-                                dict.Add("Forest", float.Parse(values[6]));
-                                dict.Add("Jungle", float.Parse(values[7]));
-                                dict.Add("Desert", float.Parse(values[8]));
-                                dict.Add("Ocean", float.Parse(values[9]));
+                                dict.Add("Grassland", float.Parse(values[1], CultureInfo.InvariantCulture));
+                                dict.Add("Plains", float.Parse(values[2], CultureInfo.InvariantCulture));
+                                dict.Add("Hills", float.Parse(values[3], CultureInfo.InvariantCulture));
+                                dict.Add("Mountains", float.Parse(values[4], CultureInfo.InvariantCulture));
+                                dict.Add("Marsh", float.Parse(values[5], CultureInfo.InvariantCulture));
+                                dict.Add("Forest", float.Parse(values[6], CultureInfo.InvariantCulture));
+                                dict.Add("Jungle", float.Parse(values[7], CultureInfo.InvariantCulture));
+                                dict.Add("Desert", float.Parse(values[8], CultureInfo.InvariantCulture));
+                                dict.Add("Ocean", float.Parse(values[9], CultureInfo.InvariantCulture));
                                 parseList[0] = dict; //okay, that oughta do it!
                             }
                         }
@@ -91,35 +92,35 @@ namespace Mandate.World.Settlement_Logic
                         else if (values[0] == "Health" && values.Count() >= 3)
                         {
                             Dictionary<string, float> dict = new Dictionary<string, float>();
-                            dict.Add("Grassland", float.Parse(values[1]));
-                            dict.Add("Plains", float.Parse(values[2]));
-                            dict.Add("Hills", float.Parse(values[3]));
-                            dict.Add("Mountains", float.Parse(values[4]));
-                            dict.Add("Marsh", float.Parse(values[5]));
-                            dict.Add("Forest", float.Parse(values[6]));
-                            dict.Add("Jungle", float.Parse(values[7]));
-                            dict.Add("Desert", float.Parse(values[8]));
-                            dict.Add("Ocean", float.Parse(values[9]));
+                            dict.Add("Grassland", float.Parse(values[1], CultureInfo.InvariantCulture));
+                            dict.Add("Plains", float.Parse(values[2], CultureInfo.InvariantCulture));
+                            dict.Add("Hills", float.Parse(values[3], CultureInfo.InvariantCulture));
+                            dict.Add("Mountains", float.Parse(values[4], CultureInfo.InvariantCulture));
+                            dict.Add("Marsh", float.Parse(values[5], CultureInfo.InvariantCulture));
+                            dict.Add("Forest", float.Parse(values[6], CultureInfo.InvariantCulture));
+                            dict.Add("Jungle", float.Parse(values[7], CultureInfo.InvariantCulture));
+                            dict.Add("Desert", float.Parse(values[8], CultureInfo.InvariantCulture));
+                            dict.Add("Ocean", float.Parse(values[9], CultureInfo.InvariantCulture));
                             parseList[1] = dict;
                         }
 
                         else if (values[0] == "Order")
-                            parseList[3] = float.Parse(values[1]);
+                            parseList[3] = float.Parse(values[1], CultureInfo.InvariantCulture);
 
                         else if (values[0] == "Health")
-                            parseList[4] = float.Parse(values[1]);
+                            parseList[4] = float.Parse(values[1], CultureInfo.InvariantCulture);
 
                         else if (values[0] == "Production")
-                            parseList[5] = float.Parse(values[1]);
+                            parseList[5] = float.Parse(values[1], CultureInfo.InvariantCulture);
 
                         else if (values[0] == "xCulture")
-                            parseList[6] = float.Parse(values[1]);
+                            parseList[6] = float.Parse(values[1], CultureInfo.InvariantCulture);
 
                         else if (values[0] == "Trade")
-                            parseList[7] = float.Parse(values[1]);
+                            parseList[7] = float.Parse(values[1], CultureInfo.InvariantCulture);
 
                         else if (values[0] == "Defense")
-                            parseList[8] = float.Parse(values[1]);
+                            parseList[8] = float.Parse(values[1], CultureInfo.InvariantCulture);
 
                         else if (values[0] == "Add Surplus")
                             parseList[9] = int.Parse(values[1]);
