@@ -141,25 +141,25 @@ namespace Mandate.World
 
                 if (timeCounter.daySegment >= segmentThreshold)
                 {
-                    timeCounter.daySegment = 1;
+                    timeCounter.daySegment = 0;
 
                     timeCounter.day++;
 
                     if (timeCounter.day >= dayThreshold)
                     {
-                        timeCounter.day = 1;
+                        timeCounter.day = 0;
 
                         timeCounter.month++;
 
                         if (timeCounter.month >= monthThreshold)
                         {
-                            timeCounter.month = 1;
+                            timeCounter.month = 0;
 
                             timeCounter.season++;
 
                             if (timeCounter.season >= seasonThreshold)
                             {
-                                timeCounter.season = 1;
+                                timeCounter.season = 0;
 
                                 timeCounter.year++;
                             }
@@ -259,9 +259,7 @@ namespace Mandate.World
         //returns true if the values of timeDifference are all 0
         public bool isZero()
         {
-            int counter = year + season + month + day + daySegment;
-
-            if (counter == 0)
+            if (year == 0 && season == 0 && month == 0 && day == 0 && daySegment == 0)
             {
                 return true;
             }

@@ -188,6 +188,22 @@ namespace Mandate.Tests
         }
 
         [Fact]
+        public void ClockCountsEveryUnitFromZero()
+        {
+            GameHost.run(() =>
+            {
+                Clock clock = new Clock(35);
+                clock.loadTimeCounter(null, new TimeUnit(0, 4, 3, 29, 9));
+                clock.incrementHour();
+                TimeUnit time = clock.getTime();
+                Assert.Equal(new[] { 1, 0, 0, 0, 0 }, new[] { time.year, time.season, time.month, time.day, time.daySegment });
+                // a year on but a season back is a difference all the same
+                Assert.False(new TimeUnit(1, -1, 0, 0, 0).isZero());
+                Assert.True(new TimeUnit().isZero());
+            });
+        }
+
+        [Fact]
         public void MinisterRaisesTroopsWithinTheSettlementsMeans()
         {
             GameHost.run(() =>
