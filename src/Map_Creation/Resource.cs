@@ -68,6 +68,7 @@ namespace Mandate.Map_Creation
         {
             Resource copy = new Resource(this.homeTile, this.resourceName, this.tradable,
                 this.value, (int)this.quantity, this.switchResource);
+            copy.setQuantity(this.quantity);
             return copy;
         }
     }

@@ -204,6 +204,28 @@ namespace Mandate.Tests
         }
 
         [Fact]
+        public void CopiesAreTheirOwn()
+        {
+            GameHost.run(() =>
+            {
+                WorldManager world = GameHost.newWorld();
+                BuildingTree tree = BuildingTree.getSingleton();
+                Building irrigation = tree.getBuilding("Irrigation");
+                Building copy = irrigation.createClone();
+                copy.getTileHarvestMultipliers()["Grassland"] = 1;
+                copy.getBuildingValue().changeInternalValue("Agriculture", 0);
+                tree.getBuilding("Granary").createClone().addChild(irrigation);
+                Assert.Equal(0.2f, irrigation.getTileHarvestMultipliers()["Grassland"]);
+                Assert.Equal(90, irrigation.getBuildingValue().getInternalValue("Agriculture"));
+                Assert.Single(tree.getBuilding("Granary").getChildren());
+
+                Resource resource = new Resource(world.getWorldMap().getTile(new Vector2(3, 4)), "Iron", true, 1, 2, false);
+                resource.setQuantity(2.5f);
+                Assert.Equal(resource.getQuantity(), resource.getCopy().getQuantity());
+            });
+        }
+
+        [Fact]
         public void MinisterRaisesTroopsWithinTheSettlementsMeans()
         {
             GameHost.run(() =>

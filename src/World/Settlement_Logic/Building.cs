@@ -194,10 +194,13 @@ namespace Mandate.World.Settlement_Logic {
         }
 
         public Building createClone() {
-            Building clone = new Building(new object[] { tileHarvestMultipliers, tileHealthMultipliers,
+            Building clone = new Building(new object[] {
+                tileHarvestMultipliers == null ? null : new Dictionary<string, float>(tileHarvestMultipliers),
+                tileHealthMultipliers == null ? null : new Dictionary<string, float>(tileHealthMultipliers),
                 harvestMultiplier, orderMultiplier, healthMultiplier, productionMultiplier, cultureMultiplier,
                 tradeMultiplier, defenseMultiplier, surplusModifier, cultureModifier, moraleModifier, experienceModifier, techModifier, buildingName, buildingTime, buildingCost,
-                buildingUpkeep, childBuildings, buildingValue});
+                buildingUpkeep, childBuildings == null ? null : new List<Building>(childBuildings),
+                buildingValue == null ? null : buildingValue.getClone()});
 
             return clone;
         }
