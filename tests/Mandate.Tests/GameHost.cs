@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -61,6 +62,23 @@ namespace Mandate.Tests
             AgentManager.eraseSingleton();
             PartitionManager.eraseSingleton();
             return new WorldManager(character);
+        }
+
+        /// <summary>
+        /// Runs the body where the current culture is the named one, as on a machine set to it
+        /// </summary>
+        public static void inCulture(string name, Action body)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(name);
+            try
+            {
+                body();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         public static T field<T>(object owner, string name)

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -118,19 +117,13 @@ namespace Mandate.Tests
                 // a step along its way, saved where a comma marks the decimals
                 Agent sovereign = qi.getSovereign();
                 sovereign.setOrigin(sovereign.getOrigin() + new Vector2(0.5f, 0.25f));
-                CultureInfo culture = CultureInfo.CurrentCulture;
-                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 SaveManager saves = startedGame();
-                WorldManager loaded;
-                try
+                WorldManager loaded = null;
+                GameHost.inCulture("de-DE", () =>
                 {
                     saves.saveFile(world, "Zhao-Minister-1", "1");
                     loaded = saves.loadFile("Zhao-Minister-1", "1");
-                }
-                finally
-                {
-                    CultureInfo.CurrentCulture = culture;
-                }
+                });
                 File.Delete("Zhao-Minister-1_1.msf");
 
                 Agent walker = loaded.getFactionManager().getFaction("Qi").getSovereign();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -168,9 +167,7 @@ namespace Mandate.Tests
             GameHost.run(() =>
             {
                 GameHost.newWorld();
-                CultureInfo culture = CultureInfo.CurrentCulture;
-                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                try
+                GameHost.inCulture("de-DE", () =>
                 {
                     Assert.Equal(1.8, new Tile(2, 0, Vector2.Zero).getFoodYield(), 3);
                     BuildingTree tree = (BuildingTree)Activator.CreateInstance(typeof(BuildingTree), true);
@@ -179,11 +176,7 @@ namespace Mandate.Tests
                     FuzzyVariable garrison = new FuzzyReader("Sovereign Fuzzy").getFuzzyVariable("Garrison Percentage");
                     garrison.updateFuzzyValue(0.6f);
                     Assert.Equal(0.5f, garrison.getFuzzyValue(garrison.getMemberSet("Low")), 3);
-                }
-                finally
-                {
-                    CultureInfo.CurrentCulture = culture;
-                }
+                });
             });
         }
 
